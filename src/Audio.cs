@@ -277,6 +277,11 @@ namespace Rapunzel_Demo
             SoundEffect a = game.Content.Load<SoundEffect>("Audio\\Cow 1");
             a.Play();
         }
+        public void playStartSound()
+        {
+            SoundEffect a = game.Content.Load<SoundEffect>("Audio\\Game Start 1");
+            a.Play();
+        }
         /// <summary>
         /// The roll is 0 to 2, one value for each of the three electrocution clips.
         /// </summary>
@@ -623,8 +628,8 @@ namespace Rapunzel_Demo
                     break;
 
                 case KnightType.EnglishFemale:
-                    SoundEffect sfss = game.Content.Load<SoundEffect>("Audio\\Scottish\\Monster_01-01");
-                    sfss.Play();
+                    SoundEffect sfsef = game.Content.Load<SoundEffect>("Audio\\Scottish\\Monster_01-01");
+                    sfsef.Play();
                     break;
 
                 case KnightType.French:

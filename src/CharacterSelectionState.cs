@@ -811,7 +811,6 @@ namespace Rapunzel_Demo
                 scotSelected = null;
                 femSelected = null;
                 knightFont = null;
-                Game.Content.Dispose();
                 Visible = false;
                 return;
             }

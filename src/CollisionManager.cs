@@ -59,7 +59,7 @@ namespace Rapunzel_Demo
             base.Update(gameTime);
         }
         
-        public bool CheckCollisions(ICollidable collisionObject, CollidableType checkWith, CollidableLevel checkLevel, bool performCollisions)
+        public bool CheckCollisions(ICollidable collisionObject, CollidableType checkWith, CollidableLevel checkLevel, bool performCollisions = false)
         {
             bool hit = false;
             for (int hitIndx = 0; hitIndx < collisionList.Count; hitIndx++)
@@ -145,6 +145,8 @@ namespace Rapunzel_Demo
             SpriteBatch _spriteBatch = (SpriteBatch)Game.Services.GetService(typeof(SpriteBatch));
 
 
+            Texture2D pixel = new Texture2D(Game.GraphicsDevice, 1, 1);
+            pixel.SetData(new Color[] { Color.White });
             Rectangle[] temp = new Rectangle[1];
             for (int i = 0; i < collisionList.Count; i++)
             {
@@ -153,7 +155,9 @@ namespace Rapunzel_Demo
                     continue;
 
                 temp[0] = ico.BoundingRectangle;
-                Game.GraphicsDevice.Clear(ClearOptions.Target, new Color(20,20,150,100), 0, 0, temp);
+                _spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
+                _spriteBatch.Draw(pixel, temp[0], new Color(20,20,150,100));
+                _spriteBatch.End();
             };
         }
         

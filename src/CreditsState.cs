@@ -3,10 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using WRRLibrary;
-using WRRLibrary.Primitives;
-using WRRLibrary.Tiles;
-using WRRLibrary.Colliders;
-using WRRLibrary.Resolvers;
 
 namespace Rapunzel_Demo
 {

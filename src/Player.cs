@@ -185,7 +185,7 @@ namespace Rapunzel_Demo
             set { throw new System.NotSupportedException(); }
         }
 
-        public Microsoft.Xna.Framework.Graphics.Color[] TextureData
+        public Color[] TextureData
         {
             get
             {
@@ -599,7 +599,7 @@ namespace Rapunzel_Demo
             if (!vulnerable)
             {
 
-                visibilityTimer += gameTime.ElapsedRealTime.TotalSeconds;
+                visibilityTimer += gameTime.ElapsedGameTime.TotalSeconds;
                 if (invisible && (visibilityTimer > invisibleTime))
                 {
                     invisible = false;

@@ -176,7 +176,7 @@ namespace Rapunzel_Demo
                                 RopeSimulator hairStrand = climbAction.getHairStrand();
                                 // The step uses real elapsed time, not game time, scaled by climb
                                 // speed and the knight's speed multiplier.
-                                float speedResidue = (float)gameTime.ElapsedRealTime.TotalSeconds * climbAction.hairClimbSpeed * players[index].SpeedMultiplier;
+                                float speedResidue = (float)gameTime.ElapsedGameTime.TotalSeconds * climbAction.hairClimbSpeed * players[index].SpeedMultiplier;
                                 
                                 float newY = players[index].Pos.Y + speedResidue;
                                 // Y grows upward, so while the next position is still below the

@@ -22,8 +22,6 @@ namespace Rapunzel_Demo
         int displaySize = 100;
 
         RenderTarget2D renderTarget;
-        DepthStencilBuffer oldDSB;
-        DepthStencilBuffer textureDSB;
         float aspectRatio;
 
         int primativeWidth;
@@ -44,7 +42,6 @@ namespace Rapunzel_Demo
         Matrix view;
 
         BasicEffect effect;
-        VertexDeclaration vertexDeclaration;
         short[] indices;
         VertexPositionNormalTexture[] vertices;
 
@@ -59,7 +56,6 @@ namespace Rapunzel_Demo
         public override void Initialize()
         {
             renderTarget = CreateRenderTarget(Game.GraphicsDevice, scale, 1, SurfaceFormat.Color);
-            textureDSB = CreateDepthBuffer(renderTarget);
             EnableRenderTarget();
 
             aspectRatio = (float)Game.GraphicsDevice.PresentationParameters.BackBufferWidth / Game.GraphicsDevice.PresentationParameters.BackBufferHeight;
@@ -76,9 +72,8 @@ namespace Rapunzel_Demo
 
         protected override void LoadContent()
         {
-            effect = new BasicEffect(Game.GraphicsDevice, null);
+            effect = new BasicEffect(Game.GraphicsDevice);
             effect.TextureEnabled = true;
-            vertexDeclaration = new VertexDeclaration(Game.GraphicsDevice, VertexPositionNormalTexture.VertexElements);
             SetupVerteciesAndIndicies();
         }
 
@@ -197,16 +192,15 @@ namespace Rapunzel_Demo
             }
 
             // Uses Milliseconds, the 0-999 component of the elapsed time, not the total.
-            tower.setBottomOffsetAndViewHeight(tower.getBottomOffset() + time * gameTime.ElapsedRealTime.Milliseconds, renderTarget.Height);
+            tower.setBottomOffsetAndViewHeight(tower.getBottomOffset() + time * gameTime.ElapsedGameTime.Milliseconds, renderTarget.Height);
         }
 
         public override void Draw(GameTime gameTime)
         {
-            // The target has to be unset before GetTexture can read what was drawn this frame.
+            // The target has to be unset before it can be read as the texture drawn this frame.
             DisableRenderTarget();
-            Texture2D texture = renderTarget.GetTexture();
+            Texture2D texture = renderTarget;
             Game.GraphicsDevice.Clear(Color.Black);
-            Game.GraphicsDevice.VertexDeclaration = vertexDeclaration;
             effect.Texture = texture;
             effect.World = Matrix.Identity;
             // Rebuilt on every draw so that camera moves from Update take effect.
@@ -214,15 +208,12 @@ namespace Rapunzel_Demo
             effect.View = view;
             effect.Projection = projection;
 
-            effect.Begin();
             foreach (EffectPass pass in effect.CurrentTechnique.Passes)
             {
-                pass.Begin();
+                pass.Apply();
                 Game.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleList,
                     vertices, 0, vertices.Length, indices, 0, indices.Length / 3);
-                pass.End();
             }
-            effect.End();
         }
 
         /// <summary>
@@ -235,35 +226,31 @@ namespace Rapunzel_Demo
 
         void EnableRenderTarget()
         {
-            Game.GraphicsDevice.SetRenderTarget(0, renderTarget);
-            // The offscreen target needs a depth buffer of matching size; the back buffer's cannot
-            // be used.
-            Game.GraphicsDevice.DepthStencilBuffer = textureDSB;
+            Game.GraphicsDevice.SetRenderTarget(renderTarget);
         }
 
         void DisableRenderTarget()
         {
-            Game.GraphicsDevice.SetRenderTarget(0, null);
+            Game.GraphicsDevice.SetRenderTarget(null);
         }
 
         RenderTarget2D CreateRenderTarget(GraphicsDevice device, float scale,
             int numberOfLevels, SurfaceFormat surface)
         {
             // Figure out if the backbuffer's multisampling settings are compatible with this render target format.
-            MultiSampleType multiSampleType = device.PresentationParameters.MultiSampleType;
+            int multiSampleType = device.PresentationParameters.MultiSampleCount;
 
             // Falls back to the display format when the requested format can't be a render target;
             // the multisample check only runs when the format is supported.
-            if (!GraphicsAdapter.DefaultAdapter.CheckDeviceFormat(DeviceType.Hardware,
-                GraphicsAdapter.DefaultAdapter.CurrentDisplayMode.Format, TextureUsage.None,
-                QueryUsages.None, ResourceType.RenderTarget, surface))
+            if (!GraphicsAdapter.DefaultAdapter.QueryRenderTargetFormat(device.GraphicsProfile, surface,
+                DepthFormat.None, 0, out _, out _, out _))
             {
                 surface = device.DisplayMode.Format;
             }
-            else if (!GraphicsAdapter.DefaultAdapter.CheckDeviceMultiSampleType(DeviceType.Hardware,
-                surface, device.PresentationParameters.IsFullScreen, multiSampleType))
+            else if (!GraphicsAdapter.DefaultAdapter.QueryRenderTargetFormat(device.GraphicsProfile, surface,
+                DepthFormat.None, multiSampleType, out _, out _, out _))
             {
-                multiSampleType = MultiSampleType.None;
+                multiSampleType = 0;
             }
 
             // Set the backbuffer's width and height.
@@ -275,8 +262,8 @@ namespace Rapunzel_Demo
                 (int)(device.PresentationParameters.BackBufferHeight * scale), out width, out height);
 
             // Create our offscreen 3D rendering buffer (and resolve target, if needed).
-            return new RenderTarget2D(device, width, height, numberOfLevels, surface,
-                                      multiSampleType, 0);
+            return new RenderTarget2D(device, width, height, numberOfLevels > 1, surface,
+                                      CreateDepthBuffer(device), multiSampleType, RenderTargetUsage.DiscardContents);
         }
 
         /// <summary>
@@ -287,11 +274,15 @@ namespace Rapunzel_Demo
         public bool CheckTextureSize(int width, int height, out int newwidth, out int newheight)
         {
             bool changed = false;
-            GraphicsDeviceCapabilities capabilities = GraphicsAdapter.DefaultAdapter.GetCapabilities(DeviceType.Hardware);
+            // XNA 4 gives profiles instead of capabilities: a target without mip levels may have any
+            // size in either profile, and Reach caps textures at 2048, HiDef at 4096.
+            bool requiresPower2 = false;
+            bool requiresSquareOnly = false;
+            int maxTextureSize = Game.GraphicsDevice.GraphicsProfile == GraphicsProfile.HiDef ? 4096 : 2048;
 
             double test;
 
-            if (capabilities.TextureCapabilities.RequiresPower2)
+            if (requiresPower2)
             {
                 changed = true;
                 // For example, 1200 gives ceil(log2 1200) = 11, so 2048.
@@ -300,25 +291,23 @@ namespace Rapunzel_Demo
                 test = Math.Ceiling(Math.Log(height) / Math.Log(2));
                 height = (int)Math.Pow(2, test);
             }
-            if (capabilities.TextureCapabilities.RequiresSquareOnly)
+            if (requiresSquareOnly)
             {
                 changed = true;
                 width = Math.Max(width, height);
                 height = width;
             }
 
-            newwidth = Math.Min(capabilities.MaxTextureWidth, width);
-            newheight = Math.Min(capabilities.MaxTextureHeight, height);
+            newwidth = Math.Min(maxTextureSize, width);
+            newheight = Math.Min(maxTextureSize, height);
 
             return changed;
         }
 
-        DepthStencilBuffer CreateDepthBuffer(RenderTarget2D target)
+        DepthFormat CreateDepthBuffer(GraphicsDevice device)
         {
-            // Must match the target's size and multisampling, or it can't be bound with it.
-            return new DepthStencilBuffer(target.GraphicsDevice, target.Width, target.Height,
-                target.GraphicsDevice.DepthStencilBuffer.Format,
-                target.MultiSampleType, target.MultiSampleQuality);
+            // The target builds its own depth buffer of its size and multisampling in this format.
+            return device.PresentationParameters.DepthStencilFormat;
         }
 
         void SetupVerteciesAndIndicies()

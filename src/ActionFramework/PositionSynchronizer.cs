@@ -51,7 +51,7 @@ namespace Rapunzel_Demo.ActionFramework {
         public Vector2 getCurrentPosition(GameTime gameTime) {
             // Time is measured from the last restart call; before any restart the start time is
             // zero, so the clock runs from the start of the game.
-            double currentTime = gameTime.TotalRealTime.TotalSeconds - currentCycleStartTime;
+            double currentTime = gameTime.TotalGameTime.TotalSeconds - currentCycleStartTime;
 
             // Past the end the last point is held, and it is not shifted by the first point like
             // the interpolated results below.
@@ -78,7 +78,7 @@ namespace Rapunzel_Demo.ActionFramework {
         }
 
         public void restart(GameTime gameTime) {
-            currentCycleStartTime = gameTime.TotalRealTime.TotalSeconds;
+            currentCycleStartTime = gameTime.TotalGameTime.TotalSeconds;
         }
     }
 }

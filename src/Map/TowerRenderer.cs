@@ -170,7 +170,7 @@ namespace Rapunzel_Demo.Map
                     segment[i, j].Draw(gameTime, OurGame.SpriteBatch, destRect, cams[i], i);
 
                     // Burning windows give off smoke
-                    if (segment[i, j].isBurningWindow() && lastSmokeTime + smokeDelay < gameTime.TotalRealTime.TotalSeconds)
+                    if (segment[i, j].isBurningWindow() && lastSmokeTime + smokeDelay < gameTime.TotalGameTime.TotalSeconds)
                         ((ParticleSystem)OurGame.smokePlume).AddParticles(new Vector2(destRect.X + destRect.Width / 2, destRect.Y + destRect.Height / 2));
 
                     //Then rightside is drawn
@@ -183,7 +183,7 @@ namespace Rapunzel_Demo.Map
                         segment[k, j].Draw(gameTime, OurGame.SpriteBatch, destRect, cams[k], k);
 
                         // Burning windows give off smoke
-                        if (segment[k, j].isBurningWindow() && lastSmokeTime + smokeDelay < gameTime.TotalRealTime.TotalSeconds)
+                        if (segment[k, j].isBurningWindow() && lastSmokeTime + smokeDelay < gameTime.TotalGameTime.TotalSeconds)
                             ((ParticleSystem)OurGame.smokePlume).AddParticles(new Vector2(destRect.X + destRect.Width / 2, destRect.Y + destRect.Height / 2));
 
                    }
@@ -219,8 +219,8 @@ namespace Rapunzel_Demo.Map
                     o.Draw(gameTime, OurGame.SpriteBatch);
             }
 
-            if (lastSmokeTime + smokeDelay < gameTime.TotalRealTime.TotalSeconds)
-                lastSmokeTime = gameTime.TotalRealTime.TotalSeconds;
+            if (lastSmokeTime + smokeDelay < gameTime.TotalGameTime.TotalSeconds)
+                lastSmokeTime = gameTime.TotalGameTime.TotalSeconds;
 
             base.Draw(gameTime);
         }

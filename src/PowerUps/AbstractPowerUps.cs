@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Rapunzel_Demo;
 using Rapunzel_Demo.Utilities;
 using WRRLibrary;
-using IDrawable = WRRLibrary.IDrawable;
 using Texture2D = Microsoft.Xna.Framework.Graphics.Texture2D;
 using Rectangle = Microsoft.Xna.Framework.Rectangle;
 
@@ -168,7 +167,7 @@ namespace Rapunzel_Demo.PowerUps {
             set { boundingRectangle = value; }
         }
 
-        public Microsoft.Xna.Framework.Graphics.Color[] TextureData {
+        public Color[] TextureData {
             get {
                 if (!isAttacking) {
                     if (collisionDataList.ContainsKey(collisionDataID)) {
@@ -191,7 +190,7 @@ namespace Rapunzel_Demo.PowerUps {
         }
 
         public void onCollision(ICollidable collidedWith,
-                                Microsoft.Xna.Framework.Graphics.Color myColor, Microsoft.Xna.Framework.Graphics.Color otherColor) {
+                                Color myColor, Color otherColor) {
             if (collidedWith.CollidableType == CollidableType.Player) {
                 onPlayerCollision((Player) collidedWith);
             }
@@ -201,8 +200,8 @@ namespace Rapunzel_Demo.PowerUps {
         /// Returns true for every type so collision checking goes on.
         /// </summary>
         public bool onCheckCollision(ICollidable collidedWith,
-                                     Microsoft.Xna.Framework.Graphics.Color myColor,
-                                     Microsoft.Xna.Framework.Graphics.Color otherColor) {
+                                     Color myColor,
+                                     Color otherColor) {
             switch (collidedWith.CollidableType) {
                 case CollidableType.PowerUp:
                     break;
@@ -297,11 +296,11 @@ namespace Rapunzel_Demo.PowerUps {
             // A thrown item falls faster each frame: gravityAccel grows with real elapsed
             // milliseconds.
             if (isAttacking == true) {
-                    gravityAccel += (float)gameTime.ElapsedRealTime.TotalMilliseconds * .003f;
+                    gravityAccel += (float)gameTime.ElapsedGameTime.TotalMilliseconds * .003f;
                     // Integer math on the first part: with 16 ms, 500*16/1400 gives 5 before
                     // gravityAccel is added.
                     float gravity = 500 * gameTime.ElapsedGameTime.Milliseconds / 1400 + gravityAccel;
-                    Vector2 vibrate = (float)gameTime.ElapsedRealTime.TotalMilliseconds * velocity / 4;
+                    Vector2 vibrate = (float)gameTime.ElapsedGameTime.TotalMilliseconds * velocity / 4;
 
                     distance += Convert.ToInt32(gravity);
                     position.Y -= ((Convert.ToInt32(gravity) * weight / 4) + vibrate.Y / weight);

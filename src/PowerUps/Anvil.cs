@@ -26,7 +26,7 @@ namespace Rapunzel_Demo.PowerUps
 			attackSizeWidth = 250;
 			attackSizeHeight = 250;
 			defaultPowerUpRect = new Rectangle(0, 0, size, size);
-			f = false;
+			isAttacking = false;
 			isProjectile = false;
 		}
 
@@ -49,9 +49,9 @@ namespace Rapunzel_Demo.PowerUps
 
 		public override void onPlayerCollision(Player p)
 		{
-			// f separates the two states: false means the anvil is still a pickup, true means it
+			// isAttacking separates the two states: false means the anvil is still a pickup, true means it
 			// is falling.
-			if (!f) base.onPlayerCollision(p); //picking up, not using the item
+			if (!isAttacking) base.onPlayerCollision(p); //picking up, not using the item
 			else
 			{//we're going down...this anvil needs to damage others with exact damage.
 				// The owner is never hurt by their own anvil.
@@ -79,7 +79,7 @@ namespace Rapunzel_Demo.PowerUps
 		public override void Draw(GameTime gameTime, SpriteBatch spriteBatch)
 		{
 			base.Draw(gameTime, spriteBatch);
-			if (!f)
+			if (!isAttacking)
 				cam.Draw(gameTime, AnimationName, spriteBatch, ref defaultPowerUpRect);
 			else
 				cam.Draw(gameTime, "DropAnvil", spriteBatch, ref defaultPowerUpRect);
@@ -107,8 +107,8 @@ namespace Rapunzel_Demo.PowerUps
 			position.Y = OurGame.tower.getBottomOffsetInt() + OurGame.tower.getViewHeight()+100;
 			defaultPowerUpRect.Width = attackSizeWidth;
 			defaultPowerUpRect.Height = attackSizeHeight;
-			//set the f flag, so the cam can knwo to use the falling image, needed for state since cam tracks all anvils
-			f = true;
+			//set the isAttacking flag, so the cam can knwo to use the falling image, needed for state since cam tracks all anvils
+			isAttacking = true;
 			//set the ative flag for this anvil, or the effect won't last long enough for someone to use it
 			Active = true;
 			// Active and CollisionEnabled are both needed so the falling anvil stays live and can

@@ -65,8 +65,8 @@ namespace Rapunzel_Demo.PowerUps
 		/// <param name="p">The Player handled.</param>
 		public override void onPlayerCollision(Player p)
 		{
-			// f false means the arrow is a pickup; true means it is in flight.
-			if (!f)
+			// isAttacking false means the arrow is a pickup; true means it is in flight.
+			if (!isAttacking)
 				base.onPlayerCollision(p); //picking up, not using the item
 			else
 			{//we flew and hit something..
@@ -111,12 +111,12 @@ namespace Rapunzel_Demo.PowerUps
 		{
 			base.Draw(gameTime, spriteBatch);
 			// Rotation accumulates in Draw, so spin speed follows frame time, not Update.
-			rotation += (float)(gameTime.ElapsedRealTime.TotalSeconds) * rotationSpeed;
+			rotation += (float)(gameTime.ElapsedGameTime.TotalSeconds) * rotationSpeed;
 			Vector2 rotateOrigin;
 			// Integer division: size 90 gives an origin of 45, the icon center.
 			rotateOrigin.X = size / 2;
 			rotateOrigin.Y = size / 2;
-			if (f)
+			if (isAttacking)
 				spriteBatch.Draw(texture, defaultPowerUpRect, null, Color.White, rotation, rotateOrigin, 0, 0);
 			else
 				cam.Draw(gameTime, AnimationName, spriteBatch, ref defaultPowerUpRect);

@@ -10,6 +10,7 @@ namespace Rapunzel_Demo.PowerUps {
         private Texture2D textureStart;
         private Texture2D textureEnd;
         private bool isLeft = false;
+        private bool triggered = false;
         private bool resetExplode = false;
         public BearTrap(Game game) : base(game) {
             this.game = game;
@@ -85,7 +86,7 @@ namespace Rapunzel_Demo.PowerUps {
                             // hit in one pass because triggered is not checked again inside the
                             // loop.
                             p.hitPoints -= damage;
-                            if (p.isRealPlayer) ButtonHandler.VibrateController(p.player_id, vibration, vibration);
+                            if (p.isRealPlayer) input.ButtonHandler.VibrateController(p.player_id, vibration, vibration);
                             inPossession = false;
                         }
                         if (p.Pos.X >= position.X && p.Pos.X <= position.X + attackSizeWidth) {
@@ -93,7 +94,7 @@ namespace Rapunzel_Demo.PowerUps {
                             position.X += attackSizeWidth / 2;
                             triggered = true;
                             p.hitPoints -= damage;
-                            if (p.isRealPlayer) ButtonHandler.VibrateController(p.player_id, vibration, vibration);
+                            if (p.isRealPlayer) input.ButtonHandler.VibrateController(p.player_id, vibration, vibration);
                             inPossession = false;
                         }
                     }

@@ -35,9 +35,9 @@ public override void UseOn(Player p) {
 }
 
 public override void onPlayerCollision(Player p) {
-// While f is false the cat acts as an ordinary pickup; once f is set it hits any player but its
+// While isAttacking is false the cat acts as an ordinary pickup; once isAttacking is set it hits any player but its
 // owner.
-if (!f) {
+if (!isAttacking) {
 base.onPlayerCollision(p);
 }
 else if (p != owner)
@@ -47,7 +47,7 @@ p.hitPoints -= damage;
 p.addPendingAction(null, p.getActionByType(typeof(CatReaction)));
 // Vibrate the controller if the opponent was hit, only if they are real players (not AI)
 if(p.isRealPlayer)
-    ButtonHandler.VibrateController(p.player_id, vibration, vibration);
+    input.ButtonHandler.VibrateController(p.player_id, vibration, vibration);
 
 // Y = -10 puts the cat below the view bottom, so ReactivatePowerUp recycles it on a later update.
 position.Y = -10;
@@ -68,14 +68,14 @@ public override void Draw(GameTime gameTime, SpriteBatch spriteBatch) {
 base.Draw(gameTime, spriteBatch);
 // The angle grows by elapsed real time, so the spin rate is rotationSpeed radians per second
 // however fast frames come.
-rotation += (float) gameTime.ElapsedRealTime.TotalSeconds * rotationSpeed;
+rotation += (float) gameTime.ElapsedGameTime.TotalSeconds * rotationSpeed;
 Vector2 origin;
 origin = new Vector2();
 // Integer halves of size; with size 100 the rotation origin is (50, 50).
 origin.X = size / 2;
 origin.Y = size / 2;
 // Only the flying texture spins; the stationary frame comes from the animation manager.
-if (f) spriteBatch.Draw(texture, defaultPowerUpRect, null, Color.White, rotation, origin, SpriteEffects.None, 0); 
+if (isAttacking) spriteBatch.Draw(texture, defaultPowerUpRect, null, Color.White, rotation, origin, SpriteEffects.None, 0); 
 else cam.Draw(gameTime, AnimationName, spriteBatch, ref defaultPowerUpRect);
 }
 public override string ToString() {

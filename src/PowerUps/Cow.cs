@@ -28,9 +28,9 @@ namespace Rapunzel_Demo.PowerUps
             attackSizeHeight = 300;
 
             defaultPowerUpRect = new Rectangle(0, 0, size, size);
-            // f is false while this is a pickup icon and true once the cow has been dropped;
+            // isAttacking is false while this is a pickup icon and true once the cow has been dropped;
             // collision and drawing both branch on it.
-            f = false;
+            isAttacking = false;
 
             isProjectile = false;
         }
@@ -63,7 +63,7 @@ namespace Rapunzel_Demo.PowerUps
         public override void onPlayerCollision(Player p)
         {
             // Before the drop this behaves as an ordinary pickup; only a dropped cow deals damage.
-            if (!f)
+            if (!isAttacking)
                 base.onPlayerCollision(p);
             else {
                 // Cow Dropped! Check for Collision
@@ -91,7 +91,7 @@ namespace Rapunzel_Demo.PowerUps
         {
             base.Draw(gameTime, spriteBatch);
             
-            if(!f)
+            if(!isAttacking)
                 cam.Draw(gameTime, AnimationName, spriteBatch, ref defaultPowerUpRect);
             else
                 cam.Draw(gameTime, "DropCow", spriteBatch, ref defaultPowerUpRect);
@@ -112,9 +112,9 @@ namespace Rapunzel_Demo.PowerUps
             defaultPowerUpRect.Width = attackSizeWidth;
             defaultPowerUpRect.Height = attackSizeHeight;
             OurGame.AudioBank.playCowFallSound();
-            // Set f before enabling collision so the first collision after the drop already takes
+            // Set isAttacking before enabling collision so the first collision after the drop already takes
             // the damage branch.
-            f = true;
+            isAttacking = true;
             Active = true;
             CollisionEnabled = true;
         }

@@ -29,8 +29,8 @@ namespace Rapunzel_Demo.PowerUps
             this.attackSizeWidth = 300;
             this.attackSizeHeight = 300;
             this.defaultPowerUpRect = new Rectangle(0, 0, this.size, this.size);
-            // f marks burst; while false the crate draws intact.
-            f = false;
+            // isAttacking marks burst; while false the crate draws intact.
+            isAttacking = false;
             isProjectile = false;
             this.isHolder = true;
         }
@@ -39,7 +39,7 @@ namespace Rapunzel_Demo.PowerUps
         {
             this.hitPoints = 5.0f;
             this.gravityAccel = 0.0f;
-            f = false;
+            isAttacking = false;
             isActive = true;
             inPossession = false;
             defaultPowerUpRect.Width = this.size;
@@ -58,7 +58,7 @@ namespace Rapunzel_Demo.PowerUps
                 OurGame.AudioBank.playChestExplosionSound();
                 this.CollisionEnabled = false;
                 inPossession = false;
-                f = true;
+                isAttacking = true;
             }
         }
 
@@ -80,7 +80,7 @@ namespace Rapunzel_Demo.PowerUps
         {
             base.Draw(gameTime, spriteBatch);
 
-            if (this.f == false)
+            if (this.isAttacking == false)
             {
                 cam.Draw(gameTime, AnimationName, spriteBatch, ref defaultPowerUpRect);
                 resetExplode = true;

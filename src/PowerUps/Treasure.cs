@@ -28,8 +28,8 @@ namespace Rapunzel_Demo.PowerUps
             this.attackSizeWidth = 350;
             this.attackSizeHeight = 350;
             this.defaultPowerUpRect = new Rectangle(0, 0, this.size, this.size);
-            // f marks burst; while false the chest draws intact.
-            f = false;
+            // isAttacking marks burst; while false the chest draws intact.
+            isAttacking = false;
             isProjectile = false;
 
 
@@ -40,7 +40,7 @@ namespace Rapunzel_Demo.PowerUps
         {
             this.hitPoints = 5.0f;
             this.gravityAccel = 0.0f;
-            f = false;
+            isAttacking = false;
             isActive = true;
             inPossession = false;
             defaultPowerUpRect.Width = size;
@@ -60,7 +60,7 @@ namespace Rapunzel_Demo.PowerUps
                 OurGame.AudioBank.playChestExplosionSound();
                 this.CollisionEnabled = false;
                 inPossession = false;
-                f = true;      
+                isAttacking = true;      
                 
             }
         }
@@ -82,7 +82,7 @@ namespace Rapunzel_Demo.PowerUps
         {
             base.Draw(gameTime, spriteBatch);
 
-            if (this.f == false)
+            if (this.isAttacking == false)
             {
                 cam.Draw(gameTime, AnimationName, spriteBatch, ref defaultPowerUpRect);
                 resetExplode = true;

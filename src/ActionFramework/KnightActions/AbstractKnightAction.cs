@@ -148,7 +148,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions {
         }
 
         virtual public void startPending(GameTime gameTime) {
-            startPendingTime = gameTime.TotalRealTime.TotalSeconds;
+            startPendingTime = gameTime.TotalGameTime.TotalSeconds;
         }
 
         virtual public void activate(GameTime gameTime) {
@@ -160,7 +160,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions {
         /// A queued action is dropped if it has waited more than 0.2 s before it could start.
         /// </summary>
         virtual public bool hasExpired(GameTime gameTime) {
-            return startPendingTime + 0.2 < gameTime.TotalRealTime.TotalSeconds;
+            return startPendingTime + 0.2 < gameTime.TotalGameTime.TotalSeconds;
         }
 
         virtual public bool isDynamic() {

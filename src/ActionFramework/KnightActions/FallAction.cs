@@ -34,7 +34,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
 
         public override void Update(GameTime gameTime)
         {
-            elapsedTime += gameTime.ElapsedRealTime.TotalSeconds;
+            elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             
             // Once the knight is 100 units below the tower's bottom offset they are off screen, so
             // actions are cleared and death is triggered.
@@ -46,7 +46,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
             
             // Real time is used, not game time, so the fall keeps its speed even when the game
             // runs slowly.
-            velocity.Y += accel.Y * (float)gameTime.ElapsedRealTime.TotalSeconds;
+            velocity.Y += accel.Y * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // Clamp both ways to 700; at 950 per second squared that is reached after about 0.74
             // seconds.
@@ -56,8 +56,8 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
                 velocity.Y = -maxVerticalSpeed;
 
             float newX, newY;
-            newX = player.Pos.X + velocity.X * (float) gameTime.ElapsedRealTime.TotalSeconds;
-            newY = player.Pos.Y + velocity.Y * (float) gameTime.ElapsedRealTime.TotalSeconds;
+            newX = player.Pos.X + velocity.X * (float) gameTime.ElapsedGameTime.TotalSeconds;
+            newY = player.Pos.Y + velocity.Y * (float) gameTime.ElapsedGameTime.TotalSeconds;
 
             player.setPosition(newX, newY);
             

@@ -61,9 +61,9 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
 
         public override void Update(GameTime gameTime)
         {
-            elapsedTime += gameTime.ElapsedRealTime.TotalSeconds;
+            elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             // Gravity.
-            velocity.Y += accel.Y * (float)gameTime.ElapsedRealTime.TotalSeconds;
+            velocity.Y += accel.Y * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // Vertical Speed Limits
             if (velocity.Y > maxVerticalSpeed)
@@ -79,8 +79,8 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
                 velocity.Y = 0f;
             }
 
-            float newXPos = player.Pos.X + velocity.X * (float) gameTime.ElapsedRealTime.TotalSeconds;
-            float newYPos = player.Pos.Y + velocity.Y * (float)gameTime.ElapsedRealTime.TotalSeconds;
+            float newXPos = player.Pos.X + velocity.X * (float) gameTime.ElapsedGameTime.TotalSeconds;
+            float newYPos = player.Pos.Y + velocity.Y * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // The floor is half a node high; falling below it clamps the knight there and hands
             // over to platform movement.

@@ -55,7 +55,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
 		public override void Update(GameTime gameTime)
 		{
 			//check our position vs what is possible, just correct it
-			float nextToonx = player.Pos.X + sidewaysVelocity * (float)gameTime.ElapsedRealTime.TotalSeconds;
+			float nextToonx = player.Pos.X + sidewaysVelocity * (float)gameTime.ElapsedGameTime.TotalSeconds;
 			//get total width, get our position as a double.
 			if (nextToonx < 0)
 				nextToonx = 0;

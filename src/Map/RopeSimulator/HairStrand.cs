@@ -66,7 +66,7 @@ namespace Rapunzel_Demo.Map.RopeSimulator
         {
             // Back-to-front sorting uses the depth value, so later segments are drawn behind
             // earlier ones.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
             Vector2 startPoint = anchor;
             
 

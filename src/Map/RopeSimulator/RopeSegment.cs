@@ -170,7 +170,7 @@ namespace Rapunzel_Demo.Map.RopeSimulator
 
         public void updateRotation(GameTime gameTime)
         {
-            float elapsedTime = (float)gameTime.ElapsedRealTime.TotalSeconds;
+            float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // Acceleration = force * 0.25 * dt / 0.05, that is 5 * force * dt. It uses real
             // elapsed time, so the swing speed does not depend on frame rate.

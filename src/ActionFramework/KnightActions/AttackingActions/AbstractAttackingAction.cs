@@ -4,8 +4,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 using WRRLibrary;
 using Rapunzel_Demo.Map;
 
@@ -41,7 +39,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.AttackingActions
 		/// <param name="gameTime"></param>
 		public override void Update(GameTime gameTime)
 		{
-			currentElapsedMilliseconds += gameTime.ElapsedRealTime.TotalMilliseconds;
+			currentElapsedMilliseconds += gameTime.ElapsedGameTime.TotalMilliseconds;
 			// The attack ends once the elapsed time reaches the animation length.
 			if (currentElapsedMilliseconds >= millisecondsForAnimation)
 			{

@@ -18,7 +18,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.ClimbingActions {
         }
 
         override public void Update(GameTime gameTime) {
-            elapsedTime += gameTime.ElapsedRealTime.TotalSeconds;
+            elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             // Example: with speed multiplier 3 and movementTime 0.3 s the move finishes after 0.1
             // s.
             double timeFraction = elapsedTime*player.SpeedMultiplier/movementTime;

@@ -33,7 +33,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
 
 		public override void Update(GameTime gameTime)
 		{
-			elapsedTime += (double)gameTime.ElapsedRealTime.TotalSeconds;
+			elapsedTime += (double)gameTime.ElapsedGameTime.TotalSeconds;
 
 			if (elapsedTime > time)
 			{

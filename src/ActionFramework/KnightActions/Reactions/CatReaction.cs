@@ -40,7 +40,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
         public override void Update(GameTime gameTime)
         {
             // Real time, not game time, drives the duration.
-            elapsedTime += gameTime.ElapsedRealTime.TotalSeconds;
+            elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             if (elapsedTime > time)
             {
                 player.actionFinished();

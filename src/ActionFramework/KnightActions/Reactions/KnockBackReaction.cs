@@ -36,7 +36,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
 
 		public override void Update(GameTime gameTime)
 		{
-			elapsedTime += (float)gameTime.ElapsedRealTime.TotalSeconds;
+			elapsedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
 			if (elapsedTime > activeTime)
 			{
 					player.actionFinished();

@@ -36,7 +36,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
         public override void Update(GameTime gameTime)
         {
             // Real time is used, not game time, so the length follows the wall clock.
-            elapsedTime += gameTime.ElapsedRealTime.TotalSeconds;
+            elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             // Once the duration is reached, actionFinished is called on every update until the
             // player switches action.
             if (elapsedTime > time)

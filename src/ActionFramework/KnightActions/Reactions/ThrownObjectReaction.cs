@@ -48,7 +48,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
         {
             // This measures real elapsed time, not game time, so a slowed or fixed-step game clock
             // does not change how long the reaction lasts.
-            elapsedTime += gameTime.ElapsedRealTime.TotalSeconds;
+            elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             if (elapsedTime > time)
                 player.actionFinished();
         }

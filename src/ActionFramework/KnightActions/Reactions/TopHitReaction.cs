@@ -39,7 +39,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
         public override void Update(GameTime gameTime)
         {
             // Real time, not game time, measures the duration.
-            elapsedTime += gameTime.ElapsedRealTime.TotalSeconds;
+            elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             if (elapsedTime > time)
             {
                 player.actionFinished();
