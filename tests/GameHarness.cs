@@ -20,6 +20,7 @@ namespace Rapunzel_Demo.Tests
         public GameHarness()
         {
             Game = new Game1();
+            Game.IsFixedTimeStep = false;
             Game.RunOneFrame();
             input = (InputHandler)Game.Services.GetService(typeof(IInputHandler));
             input.Enabled = false;
@@ -44,6 +45,51 @@ namespace Rapunzel_Demo.Tests
             Frame(key);
             Frame();
             Frame();
+        }
+
+        /// <summary>
+        /// Title, start menu, small tower, knight 1 locked by player 1, Space: the match starts
+        /// with computer knights in the other slots.
+        /// </summary>
+        public void ToMatch()
+        {
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+            Frames(30);
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+            Press(Keys.Space);
+            Frames(3);
+        }
+
+        /// <summary>
+        /// Builds a tower of this height and starts a match the way the tower size and knight
+        /// screens do, knight i in slot i. Player 0 is human, the others are computer knights
+        /// unless computerKnights is false.
+        /// </summary>
+        public Player[] StartMatch(int towerHeight, bool computerKnights)
+        {
+            Game.tower.TowerHeight = towerHeight;
+            Game.tower.Initialize();
+            string[] colours = { "Blue", "Red", "Green", "Yellow" };
+            for (int i = 0; i < 4; i++)
+                Game.playerManager.addPlayer(i, (KnightType)i, colours[i], i == 0 || !computerKnights);
+            Game.powerUpManager.AddPowerUp();
+            ((IGameStateManager)Game.Services.GetService(typeof(IGameStateManager))).ChangeState(Game.PlayingState.Value);
+            Frames(2);
+            return Game.playerManager.players;
+        }
+
+        /// <summary>
+        /// Runs frames with these keys held until done holds or the seconds have passed; returns
+        /// done.
+        /// </summary>
+        public bool Until(Func<bool> done, double seconds, params Keys[] held)
+        {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < seconds)
+                Frame(held);
+            return done();
         }
 
         public void Frames(int count, params Keys[] held)

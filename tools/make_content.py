@@ -16,6 +16,7 @@ import re
 import shutil
 import struct
 import subprocess
+import zlib
 
 SRC = os.path.normpath(os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', 'src'))
 OUT = os.path.join(SRC, 'Content')
@@ -44,7 +45,6 @@ BLUE, RED = (0, 0, 255, 255), (255, 0, 0, 255)
 COLOURS = [('blank', CLEAR), ('blue', (60, 90, 220, 255)), ('green', (60, 170, 60, 255)),
            ('red', (200, 50, 50, 255)), ('yellow', (230, 210, 60, 255)),
            ('pink', (240, 130, 190, 255))]
-GREY = (128, 128, 128, 255)
 
 READER = 'Microsoft.Xna.Framework.Content.'
 XNA = ', Microsoft.Xna.Framework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=842cf8be1de50553'
@@ -75,7 +75,7 @@ def join(path, name):
 
 
 def scan():
-    """Returns {asset: type} and {texture: (columns, rows)} of the sheets."""
+    """Returns {asset: type}, {sheet: [(columns, rows), ...]} and the knights' collision paths."""
     assets, cels = {}, {}
     player = source(os.path.join(SRC, 'Player.cs'))
     knights = re.findall(r'animationPath = @"([^"]+)"', player)
@@ -142,19 +142,20 @@ def texture(w, h, pixels):
 
 
 def plain(name, w, h):
-    colour = next((c for word, c in COLOURS if word in name.lower()), GREY)
+    shade = zlib.crc32(name.encode()) % 96  # a grey of its own, so screens tell apart
+    colour = next((c for word, c in COLOURS if word in name.lower()), (80 + shade, 80 + shade, 80 + shade, 255))
     return xnb(['Texture2DReader'], texture(w, h, [colour] * (w * h)))
+
+
+def inside(r, x, y):
+    return r is not None and r[0] <= x < r[2] and r[1] <= y < r[3]
 
 
 def mask(sword):
     """A knight mask: blue body, red sword band, transparent elsewhere."""
-    w, h = FRAME[0] // STEP, FRAME[1] // STEP
-    pixels = []
-    for y in range(0, FRAME[1], STEP):
-        for x in range(0, FRAME[0], STEP):
-            inside = lambda r: r is not None and r[0] <= x < r[2] and r[1] <= y < r[3]
-            pixels.append(RED if inside(sword) else BLUE if inside(BODY) else CLEAR)
-    return xnb(['Texture2DReader'], texture(w, h, pixels))
+    pixels = [RED if inside(sword, x, y) else BLUE if inside(BODY, x, y) else CLEAR
+              for y in range(0, FRAME[1], STEP) for x in range(0, FRAME[0], STEP)]
+    return xnb(['Texture2DReader'], texture(FRAME[0] // STEP, FRAME[1] // STEP, pixels))
 
 
 def sound():

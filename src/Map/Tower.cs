@@ -159,7 +159,7 @@ namespace Rapunzel_Demo.Map
             int numRows = (viewHeight / nodeHeight) + 2;
             if ((towerHeight * nodeHeight) < internalBottomOffset + viewHeight + nodeHeight)
             {
-                int dif = (towerHeight * nodeHeight) - internalBottomOffset;
+                int dif = Math.Max(0, (towerHeight * nodeHeight) - internalBottomOffset);
                 numRows = dif / nodeHeight;
                 if ((dif % nodeHeight) != 0) numRows++;
             }
