@@ -19,14 +19,14 @@ namespace Rapunzel_Demo.Tests
                     start[i] = players[i].Pos.Y;
 
                 play.Frames(120, Keys.W);
-                Assert.True(players[0].Pos.Y > start[0]);
+                Assert.True(players[0].Pos.Y > start[0], "knight 1 at " + players[0].Pos + " from " + start[0]);
                 play.Frames(400);
 
                 bool computerClimbed = false;
                 for (int i = 1; i < 4; i++)
                     computerClimbed |= players[i].Pos.Y > start[i];
-                Assert.True(computerClimbed);
-                Assert.True(play.Game.tower.getBottomOffset() > 0);
+                Assert.True(computerClimbed, "computer knights at " + players[1].Pos + players[2].Pos + players[3].Pos);
+                Assert.True(play.Game.tower.getBottomOffset() > 0, "lead at " + play.Game.playerManager.GetLeadPlayer().Pos);
             }
         }
 

@@ -5,8 +5,8 @@ using Microsoft.Xna.Framework.Graphics;
 namespace WRRLibrary
 {
     /// <summary>
-    /// Plays sprite-sheet animations loaded from one content folder. Frames advance by the time
-    /// passed to Draw, so an animation drawn several times in one frame still moves one step.
+    /// Plays sprite-sheet animations loaded from one content folder. The cel shown follows the game
+    /// time passed to Draw since the animation was first drawn or reset.
     /// </summary>
     public class CelAnimationManager : GameComponent
     {
@@ -16,8 +16,7 @@ namespace WRRLibrary
             public CelCount cels;
             public int framesPerSecond;
             public bool mirrored;
-            public int currentCel;
-            public double lastFrameTime = -1;
+            public double startTime = -1;
         }
 
         private Dictionary<string, CelAnimation> animations = new Dictionary<string, CelAnimation>();
@@ -55,23 +54,17 @@ namespace WRRLibrary
 
         public void resetAnimation(string name)
         {
-            animations[name].currentCel = 0;
-            animations[name].lastFrameTime = -1;
+            animations[name].startTime = -1;
         }
 
         public void Draw(GameTime gameTime, string name, SpriteBatch spriteBatch, ref Rectangle destination)
         {
             CelAnimation animation = animations[name];
             double now = gameTime.TotalGameTime.TotalSeconds;
-            if (animation.lastFrameTime < 0 || now < animation.lastFrameTime)
-                animation.lastFrameTime = now;
-            int steps = (int)((now - animation.lastFrameTime) * animation.framesPerSecond);
-            if (steps > 0)
-            {
-                animation.currentCel = (animation.currentCel + steps) % (animation.cels.NumberOfColumns * animation.cels.NumberOfRows);
-                animation.lastFrameTime += (double)steps / animation.framesPerSecond;
-            }
-            DrawFrame(gameTime, name, spriteBatch, ref destination, Color.White, animation.currentCel);
+            if (animation.startTime < 0 || now < animation.startTime)
+                animation.startTime = now;
+            int cel = (int)((now - animation.startTime) * animation.framesPerSecond) % (animation.cels.NumberOfColumns * animation.cels.NumberOfRows);
+            DrawFrame(gameTime, name, spriteBatch, ref destination, Color.White, cel);
         }
 
         public void DrawFrame(GameTime gameTime, string name, SpriteBatch spriteBatch, ref Rectangle destination, Color color, int cel)
