@@ -26,6 +26,10 @@ namespace Rapunzel_Demo.Tests
                 for (int i = 1; i < 4; i++)
                     computerClimbed |= players[i].Pos.Y > start[i];
                 Assert.True(computerClimbed, "computer knights at " + players[1].Pos + players[2].Pos + players[3].Pos);
+
+                foreach (Player knight in players)
+                    knight.Pos += new Vector2(0, 2000);
+                play.Frames(20);
                 Assert.True(play.Game.tower.getBottomOffset() > 0, "lead at " + play.Game.playerManager.GetLeadPlayer().Pos);
             }
         }
