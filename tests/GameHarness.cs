@@ -1,6 +1,8 @@
 using System;
 using Microsoft.Xna.Framework.Input;
 using Rapunzel_Demo.input;
+using Rapunzel_Demo.Map;
+using Rapunzel_Demo.Map.TowerObjects;
 using WRRLibrary;
 using Xunit;
 
@@ -63,17 +65,23 @@ namespace Rapunzel_Demo.Tests
         }
 
         /// <summary>
-        /// Builds a tower of this height and starts a match the way the tower size and knight
-        /// screens do, knight i in slot i. Player 0 is human, the others are computer knights
-        /// unless computerKnights is false.
+        /// Starts a match the way the tower size and knight screens do, on a 12-row tower (too
+        /// short for the platform rule, so no rope or chain hangs in it) whose nodes are all made
+        /// climbable first, so a test places its own obstacles. Knight i is KnightType i in slot i;
+        /// all four are human, so only a test's keys (player 0) or its hand-over to the AI move one.
         /// </summary>
-        public Player[] StartMatch(int towerHeight, bool computerKnights)
+        public Player[] StartMatch()
         {
-            Game.tower.TowerHeight = towerHeight;
-            Game.tower.Initialize();
+            Tower tower = Game.tower;
+            tower.TowerHeight = 12;
+            tower.Initialize();
+            TowerObject climbable = TowerObjectFactory.getInstance().getObjectByIndex(TowerObjectFactory.getInstance().getClimbableIndexStart());
+            for (int column = 0; column < tower.getTotalWidth(); column++)
+                for (int row = 0; row < tower.getTotalHeight(); row++)
+                    tower.placeNode(climbable, column, row);
             string[] colours = { "Blue", "Red", "Green", "Yellow" };
             for (int i = 0; i < 4; i++)
-                Game.playerManager.addPlayer(i, (KnightType)i, colours[i], i == 0 || !computerKnights);
+                Game.playerManager.addPlayer(i, (KnightType)i, colours[i], true);
             Game.powerUpManager.AddPowerUp();
             ((IGameStateManager)Game.Services.GetService(typeof(IGameStateManager))).ChangeState(Game.PlayingState.Value);
             Frames(2);
@@ -89,6 +97,19 @@ namespace Rapunzel_Demo.Tests
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
             while (!done() && clock.Elapsed.TotalSeconds < seconds)
                 Frame(held);
+            return done();
+        }
+
+        /// <summary>
+        /// Like Until, but the keys go down on every fifth frame only. An action they start, such
+        /// as a slash of 3 or 4 slow frames, then falls on every phase of CollisionManager's pass
+        /// on one update in eight instead of locking onto one phase.
+        /// </summary>
+        public bool UntilTapping(Func<bool> done, double seconds, params Keys[] keys)
+        {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int frame = 0; !done() && clock.Elapsed.TotalSeconds < seconds; frame++)
+                Frame(frame % 5 == 0 ? keys : new Keys[0]);
             return done();
         }
 
