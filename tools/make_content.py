@@ -112,6 +112,9 @@ def scan():
             cels.setdefault(join(COLUMN_PATH, '%d\\%s' % (column, key)), []).append(cnt)
     for name in cels:
         assets[name] = 'Texture2D'
+    # Pie and Beehive (a Pie) load the texture named after their ToString.
+    for name in ('Pie', 'Beehive'):
+        assets['Textures\\PowerUps\\' + name] = 'Texture2D'
     return assets, cels, re.findall(r'CollisionPath = @"([^"]+)"', player)
 
 

@@ -12,8 +12,9 @@ namespace Rapunzel_Demo.PowerUps
 	{
 		private Game game;
 		private Texture2D texture;
-		private float rotationSpeed;
+		protected float rotationSpeed;
 		private float rotation;
+		protected System.Type reaction = typeof(PieReaction);
 
 		public Pie(Game game)
 			: base(game)
@@ -40,7 +41,7 @@ namespace Rapunzel_Demo.PowerUps
 			else if (p != owner)
 			{
 				p.hitPoints -= damage;
-				p.addPendingAction(null, p.getActionByType(typeof(PieReaction)));
+				p.addPendingAction(null, p.getActionByType(reaction));
 				if (p.isRealPlayer)
 					input.ButtonHandler.VibrateController(p.player_id, vibration, vibration);
 				// Moved off screen and reset after one hit, so it damages at most one knight per
@@ -52,12 +53,12 @@ namespace Rapunzel_Demo.PowerUps
 
 		public override void LoadContent(CelAnimationManager cam)
 		{
-			// The raw texture is kept for the rotated in-flight draw.
-			texture = game.Content.Load<Texture2D>("Textures\\PowerUps\\Pie");
+			// The raw texture is kept for the rotated in-flight draw; it is named after the item.
+			texture = game.Content.Load<Texture2D>("Textures\\PowerUps\\" + ToString());
 			CelCount cnt;
 			cnt.NumberOfColumns = 1;
 			cnt.NumberOfRows = 1;
-			cam.AddAnimation(AnimationName, "PowerUps\\Pie", cnt, 1);
+			cam.AddAnimation(AnimationName, "PowerUps\\" + ToString(), cnt, 1);
 			base.LoadContent(cam);
 		}
 
