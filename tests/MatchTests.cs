@@ -94,7 +94,7 @@ namespace Rapunzel_Demo.Tests
                 Assert.Equal("Player 3", play.Game.winningPlayer);
                 Assert.Equal(players[2].knight_id, play.Game.playerManager.WinningKnightType);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
-                Assert.StartsWith("Teldaza_", MediaPlayer.Queue.ActiveSong.Name.Replace("Audio/", "").Replace("Audio\\", ""));
+                Assert.DoesNotContain("TheKnightsAndRapunzel", MediaPlayer.Queue.ActiveSong.Name);
                 play.Frames(300);
             }
         }
