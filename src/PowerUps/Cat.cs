@@ -66,8 +66,8 @@ base.LoadContent(cam);
 
 public override void Draw(GameTime gameTime, SpriteBatch spriteBatch) {
 base.Draw(gameTime, spriteBatch);
-// The angle grows by elapsed real time, so the spin rate is rotationSpeed radians per second
-// however fast frames come.
+// The angle grows by elapsed game time, so the spin rate is rotationSpeed radians per second
+// of game time however fast frames come.
 rotation += (float) gameTime.ElapsedGameTime.TotalSeconds * rotationSpeed;
 Vector2 origin;
 origin = new Vector2();

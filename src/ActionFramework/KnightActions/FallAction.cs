@@ -44,8 +44,8 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
                 player.deathPlayer(gameTime);
             }
             
-            // Real time is used, not game time, so the fall keeps its speed even when the game
-            // runs slowly.
+            // Game time is used, so the fall speeds up by accel.Y for each second of game time,
+            // however long the frames take.
             velocity.Y += accel.Y * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // Clamp both ways to 700; at 950 per second squared that is reached after about 0.74

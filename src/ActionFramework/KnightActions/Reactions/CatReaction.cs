@@ -39,7 +39,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
 
         public override void Update(GameTime gameTime)
         {
-            // Real time, not game time, drives the duration.
+            // Game time, not the wall clock, drives the duration.
             elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             if (elapsedTime > time)
             {

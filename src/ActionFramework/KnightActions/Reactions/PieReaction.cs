@@ -35,7 +35,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
 
         public override void Update(GameTime gameTime)
         {
-            // Real time is used, not game time, so the length follows the wall clock.
+            // Game time is used, not the wall clock, so the length follows the game's updates.
             elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             // Once the duration is reached, actionFinished is called on every update until the
             // player switches action.

@@ -38,7 +38,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
 
         public override void Update(GameTime gameTime)
         {
-            // Real time, not game time, measures the duration.
+            // Game time, not the wall clock, measures the duration.
             elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             if (elapsedTime > time)
             {
