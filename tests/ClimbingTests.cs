@@ -40,13 +40,14 @@ namespace Rapunzel_Demo.Tests
                     for (int row = 0; row < 12; row++)
                         if (column < 2 || column > 4 || row < 2 || row > 6)
                             Place(play.Game.tower, row == 1 ? platform : barrier, column, row);
-                // Up off the platform into the pen, where the knight climbs instead of running.
+                // Up off the platform into the pen, where the knight climbs instead of running; the
+                // climb takes 0.35 s.
                 knight.setPosition(702, 396);
                 play.Press(Keys.W);
+                play.Frames(30);
                 float x = knight.Pos.X, y = knight.Pos.Y;
 
-                play.Until(() => false, 1.5, key);
-                play.Frames(15, key);
+                play.Frames(105, key);
 
                 int step = knight.Reach;
                 if (dx == 0) Assert.Equal(x, knight.Pos.X);
@@ -85,8 +86,7 @@ namespace Rapunzel_Demo.Tests
 
                 float top = 735, highestOnHair = 0, highestAfter = 0;
                 bool jumpedOff = false;
-                System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-                for (int frame = 0; clock.Elapsed.TotalSeconds < 10 && highestAfter <= top; frame++)
+                for (int frame = 0; frame < 600 && highestAfter <= top; frame++)
                 {
                     Keys key = Keys.None;
                     if (human && knight.isClimbingHair && knight.Pos.Y < top) key = Keys.W;
@@ -133,7 +133,7 @@ namespace Rapunzel_Demo.Tests
                 play.Press(Keys.Space);
                 if (underfoot != platform)
                     play.Frame(Keys.Space);
-                Assert.True(play.Until(() => !knight.isJumping, 4));
+                Assert.True(play.Until(() => !knight.isJumping, 240));
 
                 if (underfoot == climbable)
                 {

@@ -22,12 +22,12 @@ namespace Rapunzel_Demo.Tests
                 attacker.setPosition(300, 49);
                 victim.setPosition(450, 49);
 
-                Assert.True(play.UntilTapping(() => victim.HitPoints < 100, 10, Keys.Y, Keys.D));
+                Assert.True(play.UntilTapping(() => victim.HitPoints < 100, 600, Keys.Y, Keys.D));
                 Assert.Equal(100 - attacker.Strength, victim.HitPoints);
 
                 victim.HitPoints = attacker.Strength;
-                Assert.True(play.UntilTapping(() => victim.getCurrentAction() is FallAction, 10, Keys.Y, Keys.D));
-                Assert.True(play.Until(() => !victim.Vulnerable, 5));
+                Assert.True(play.UntilTapping(() => victim.getCurrentAction() is FallAction, 600, Keys.Y, Keys.D));
+                Assert.True(play.Until(() => !victim.Vulnerable, 300));
                 Assert.Equal(100, victim.HitPoints);
                 Assert.False(victim.CollisionEnabled);
                 // Two nodes up from the bottom of the view, a node higher for each spot taken.
@@ -35,8 +35,8 @@ namespace Rapunzel_Demo.Tests
                 Assert.InRange(victim.Pos.Y - bottom, node, 6 * node);
 
                 // Untouchable and blinking for respawnTime (4 s), then back in play.
-                Assert.False(play.Until(() => victim.Vulnerable, 3));
-                Assert.True(play.Until(() => victim.Vulnerable, 3));
+                Assert.False(play.Until(() => victim.Vulnerable, 180));
+                Assert.True(play.Until(() => victim.Vulnerable, 180));
                 Assert.True(victim.CollisionEnabled);
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Rapunzel_Demo.input;
 using Rapunzel_Demo.Map;
@@ -12,16 +13,45 @@ namespace Rapunzel_Demo.Tests
 {
     /// <summary>
     /// Runs the real Game1 frame by frame in this thread's window, with the keyboard fed by the
-    /// test instead of the device.
+    /// test instead of the device. Each frame is one update and one draw of 1/60 s of game time,
+    /// as the program's fixed step gives, however long the frame takes on this machine.
     /// </summary>
     public sealed class GameHarness : IDisposable
     {
+        /// <summary>
+        /// Game1 whose updates and draws get the harness's clock, which starts at zero and only
+        /// Step advances, by TargetElapsedTime.
+        /// </summary>
+        private sealed class FixedStepGame : Game1
+        {
+            private readonly GameTime time = new GameTime();
+
+            public void Step()
+            {
+                time.ElapsedGameTime = TargetElapsedTime;
+                time.TotalGameTime += TargetElapsedTime;
+                RunOneFrame();
+            }
+
+            protected override void Update(GameTime gameTime)
+            {
+                base.Update(time);
+            }
+
+            protected override void Draw(GameTime gameTime)
+            {
+                base.Draw(time);
+            }
+        }
+
         public readonly Game1 Game;
+        private readonly FixedStepGame game;
         private readonly InputHandler input;
 
         public GameHarness()
         {
-            Game = new Game1();
+            Game = game = new FixedStepGame();
+            // Without the fixed step, RunOneFrame makes exactly one update and one draw.
             Game.IsFixedTimeStep = false;
             Game.RunOneFrame();
             input = (InputHandler)Game.Services.GetService(typeof(IInputHandler));
@@ -38,7 +68,7 @@ namespace Rapunzel_Demo.Tests
         {
             input.KeyboardState.Update(new KeyboardState(held));
             input.ButtonHandler.Update();
-            Game.RunOneFrame();
+            game.Step();
         }
 
         /// <summary>Presses and releases a key, then lets the new state take over.</summary>
@@ -89,26 +119,24 @@ namespace Rapunzel_Demo.Tests
         }
 
         /// <summary>
-        /// Runs frames with these keys held until done holds or the seconds have passed; returns
+        /// Runs frames with these keys held until done holds or so many frames have run; returns
         /// done.
         /// </summary>
-        public bool Until(Func<bool> done, double seconds, params Keys[] held)
+        public bool Until(Func<bool> done, int frames, params Keys[] held)
         {
-            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
+            for (int frame = 0; !done() && frame < frames; frame++)
                 Frame(held);
             return done();
         }
 
         /// <summary>
-        /// Like Until, but the keys go down on every fifth frame only. An action they start, such
-        /// as a slash of 3 or 4 slow frames, then falls on every phase of CollisionManager's pass
-        /// on one update in eight instead of locking onto one phase.
+        /// Like Until, but the keys go down on every fifth frame only. The actions they start, such
+        /// as slashes, then begin on every phase of CollisionManager's pass on one update in
+        /// eight instead of locking onto one phase.
         /// </summary>
-        public bool UntilTapping(Func<bool> done, double seconds, params Keys[] keys)
+        public bool UntilTapping(Func<bool> done, int frames, params Keys[] keys)
         {
-            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-            for (int frame = 0; !done() && clock.Elapsed.TotalSeconds < seconds; frame++)
+            for (int frame = 0; !done() && frame < frames; frame++)
                 Frame(frame % 5 == 0 ? keys : new Keys[0]);
             return done();
         }

@@ -22,7 +22,7 @@ namespace Rapunzel_Demo.Tests
         private static void PickUp(GameHarness play, Player knight, AbstractPowerUps item)
         {
             item.Position = knight.Pos;
-            Assert.True(play.Until(() => item.InPossession, 5), item + " picked up");
+            Assert.True(play.Until(() => item.InPossession, 300), item + " picked up");
             Assert.Same(knight, item.Owner);
         }
 
@@ -46,7 +46,7 @@ namespace Rapunzel_Demo.Tests
                 Assert.Empty(knight.powerUpList);
 
                 Find(play, "Ham").Position = knight.Pos;
-                Assert.True(play.Until(() => knight.HitPoints > 60, 5));
+                Assert.True(play.Until(() => knight.HitPoints > 60, 300));
                 Assert.Equal(90, knight.HitPoints);
             }
         }
@@ -73,9 +73,9 @@ namespace Rapunzel_Demo.Tests
                 PickUp(play, user, item);
 
                 play.Press(Keys.U);
-                Assert.True(play.Until(() => target.getCurrentAction().GetType() == reaction, 5));
+                Assert.True(play.Until(() => target.getCurrentAction().GetType() == reaction, 300));
                 // A drop falls on past its user to below the view.
-                Assert.True(play.Until(() => !item.IsAttacking, 5));
+                Assert.True(play.Until(() => !item.IsAttacking, 300));
 
                 Assert.InRange(target.HitPoints, 0, 99);
                 Assert.Equal(100, user.HitPoints);
@@ -107,7 +107,7 @@ namespace Rapunzel_Demo.Tests
                 thrower.throwItem();
                 Assert.Empty(thrower.projectiles);
                 play.Press(Keys.Space);
-                Assert.True(play.Until(() => target.getCurrentAction().GetType() == reaction, 5));
+                Assert.True(play.Until(() => target.getCurrentAction().GetType() == reaction, 300));
 
                 Assert.Equal(100 - projectile.Damage, target.HitPoints);
                 Assert.Equal(100, thrower.HitPoints);
@@ -124,14 +124,18 @@ namespace Rapunzel_Demo.Tests
         {
             using (GameHarness play = new GameHarness())
             {
-                Player knight = play.StartMatch()[0];
+                Player[] knights = play.StartMatch();
+                Player knight = knights[0];
                 knight.setPosition(600, 49);
+                // Knight 2 starts at 900, inside the burst's box, where it would burst the holder
+                // a second time in the same collision pass: up the tower, out of the way.
+                knights[2].setPosition(900, 441);
                 AbstractPowerUps holder = Find(play, name);
                 // In reach of the sword of a right slash.
                 Vector2 spot = new Vector2(775, 49);
                 holder.Position = spot;
 
-                Assert.True(play.UntilTapping(() => holder.IsAttacking, 10, Keys.Y, Keys.D));
+                Assert.True(play.UntilTapping(() => holder.IsAttacking, 600, Keys.Y, Keys.D));
 
                 Assert.True(holder.HitPoints <= 0);
                 Assert.False(holder.CollisionEnabled);
@@ -163,7 +167,7 @@ namespace Rapunzel_Demo.Tests
                 knights[1].setPosition(1300, 441);
                 Find(play, "BearTrap").Position = new Vector2(700, 441);
 
-                Assert.True(play.Until(() => knights[0].getCurrentAction() is FallAction, 5));
+                Assert.True(play.Until(() => knights[0].getCurrentAction() is FallAction, 300));
                 Assert.True(knights[0].HitPoints <= 0);
                 Assert.Equal(100, knights[1].HitPoints);
                 Assert.Equal(100, knights[2].HitPoints);

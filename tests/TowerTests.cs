@@ -99,7 +99,7 @@ namespace Rapunzel_Demo.Tests
                 for (int column = 0; column < 7; column++)
                     play.Game.tower.placeNode(Object(index), column, 1);
 
-                Assert.Equal(hurts, play.Until(() => knight.HitPoints < 100, 3));
+                Assert.Equal(hurts, play.Until(() => knight.HitPoints < 100, 180));
                 Assert.Equal(0, knight.HitPoints % 10);
             }
         }
@@ -112,11 +112,11 @@ namespace Rapunzel_Demo.Tests
                 play.StartMatch();
                 ICollection smoke = (ICollection)typeof(ParticleSystem)
                     .GetField("particles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(play.Game.smokePlume);
-                play.Until(() => false, 1.5);
+                play.Frames(90);
                 Assert.Empty(smoke);
 
                 play.Game.tower.placeNode(Object(TowerObjectFactory.getInstance().getAnimatedNonClimbableIndexStart()), 3, 4);
-                Assert.True(play.Until(() => smoke.Count > 0, 3));
+                Assert.True(play.Until(() => smoke.Count > 0, 180));
             }
         }
     }
