@@ -126,7 +126,8 @@ namespace Rapunzel_Demo
                                 collisionObject.onCollision(hitObject, hitColor1, hitColor2);
                             }
                             else
-                                hit = collisionObject.onCheckCollision(hitObject, hitColor1, hitColor2);
+                                // An earlier pair's hit still stands when this one is no hit.
+                                hit = collisionObject.onCheckCollision(hitObject, hitColor1, hitColor2) || hit;
 
                             if (hit)
                             {
@@ -159,6 +160,7 @@ namespace Rapunzel_Demo
                 _spriteBatch.Draw(pixel, temp[0], new Color(20,20,150,100));
                 _spriteBatch.End();
             };
+            pixel.Dispose();
         }
         
         public void DrawCollisionTextures()
@@ -193,6 +195,7 @@ namespace Rapunzel_Demo
                     _spriteBatch.Draw(tex, temp[0], Color.White);
                     _spriteBatch.End();
                 }
+                tex.Dispose();
             }
         }
 

@@ -694,16 +694,18 @@ namespace Rapunzel_Demo
         //use powerups
         public void usePowerUp()
         {
-            // Always uses the first list entry, and the list must not be empty: LINQ First throws
-            // on an empty sequence, which is why callers check Count. Projectile power-ups stay in
-            // the list after use. Others are released and removed.
-            this.powerUpList.First().UseOn(this);
+            // Uses the entry at powerIndex: the first (selected) one for a human knight, the one
+            // the AI chose for a computer knight. The list must not be empty: ElementAt throws,
+            // which is why callers check Count. Projectile power-ups stay in the list after use.
+            // Others are released and removed.
+            AbstractPowerUps powerUp = this.powerUpList.ElementAt(powerIndex);
+            powerUp.UseOn(this);
            
-            if (!this.powerUpList.First().IsProjectile)
+            if (!powerUp.IsProjectile)
             {
                 OurGame.Hud[player_id].isRotate = true;
-                this.powerUpList.First().InPossession = false;
-                this.powerUpList.RemoveFirst();
+                powerUp.InPossession = false;
+                this.powerUpList.Remove(powerUp);
             }
 
         }

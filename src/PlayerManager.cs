@@ -145,6 +145,8 @@ namespace Rapunzel_Demo
             // by any knight, including human ones.
             for (int index = 0; index < maxPlayers; index++)
             {
+                if (players[index] == null)
+                    continue;
                 int rowForPos = tower.getRowForPosition(players[index].Pos.Y);
                 int colForPos = tower.getColumnForPosition(players[index].Pos.X);
 

@@ -135,28 +135,28 @@ namespace Rapunzel_Demo
         public void givePowerUpsTo(Player p)
         {
             int tries = 0;
-            // rand.Next(n - 1) returns 0 to n - 2, so the last item of the slice is never picked;
-            // with projectileNum 8 the offsets are 0 to 6.
-            AbstractPowerUps powerUp = powerUps.ElementAt(projectileIndex + rand.Next(projectileNum - 1));
+            // rand.Next(n) returns 0 to n - 1, so any item of the slice can be picked; with
+            // projectileNum 8 the offsets are 0 to 7.
+            AbstractPowerUps powerUp = powerUps.ElementAt(projectileIndex + rand.Next(projectileNum));
             // Up to five extra draws look for an item whose Y is above the top of the view; after
             // that the last draw is used whatever its position.
             while (tries < 5 && !(powerUp.Position.Y > tower.getBottomOffsetInt() + tower.getViewHeight()))
             {
                 tries++;
-                powerUp = powerUps.ElementAt(projectileIndex + rand.Next(projectileNum - 1));
+                powerUp = powerUps.ElementAt(projectileIndex + rand.Next(projectileNum));
             }
             p.projectileObtained(powerUp);
         }
         public void RandomizeBlackPowerUps(AbstractPowerUps toPlace)
         {
             int tries = 0;
-            // With blackNum 4 only offsets 0 to 2 are drawn, so the fourth black item is never
+            // With blackNum 4 offsets 0 to 3 are drawn, so each of the four black items can be
             // chosen here.
-            AbstractPowerUps powerUp = powerUps.ElementAt(blackIndex + rand.Next(blackNum - 1));
+            AbstractPowerUps powerUp = powerUps.ElementAt(blackIndex + rand.Next(blackNum));
             while (tries < 5 && !(powerUp.Position.Y > tower.getBottomOffsetInt() + tower.getViewHeight()))
             {
                 tries++;
-                powerUp = powerUps.ElementAt(blackIndex + rand.Next(blackNum - 1));
+                powerUp = powerUps.ElementAt(blackIndex + rand.Next(blackNum));
             }
 
             // The chosen item takes the holder's position; the holder itself is not moved or
@@ -166,13 +166,12 @@ namespace Rapunzel_Demo
         public void RandomizeWhitePowerUps(AbstractPowerUps toPlace)
         {
             int tries = 0;
-            // With whiteNum 8 offsets 0 to 6 are drawn, so the last white item is never chosen
-            // here.
-            AbstractPowerUps powerUp = powerUps.ElementAt(whiteIndex + rand.Next(whiteNum - 1));
+            // With whiteNum 8 offsets 0 to 7 are drawn, so every white item can be chosen here.
+            AbstractPowerUps powerUp = powerUps.ElementAt(whiteIndex + rand.Next(whiteNum));
             while (tries < 5 && !(powerUp.Position.Y > tower.getBottomOffsetInt() + tower.getViewHeight()))
             {
                 tries++;
-                powerUp = powerUps.ElementAt(whiteIndex + rand.Next(whiteNum - 1));
+                powerUp = powerUps.ElementAt(whiteIndex + rand.Next(whiteNum));
             }
             powerUp.Position = toPlace.Position;
         }
@@ -211,11 +210,11 @@ namespace Rapunzel_Demo
                 // frequencySpread - 1 rows. With node height 100 and offset 0: row 11 plus 0 to
                 // 69.
                 randY = (tower.getBottomOffsetInt() + 1100) / tower.getNodeHeight() + rand.Next(frequencySpread);
-                // This checks ap's current position, not the new one, and a reroll is not checked
-                // again, so two items can still share a node.
+                // This checks the new node; a reroll is checked only against the items after the
+                // one that caused it.
                 foreach (AbstractPowerUps i in powerUps)
             {
-                if ( i != ap && i.Position == ap.Position)
+                if ( i != ap && i.Position == tower.getNodePosition(randH, randY))
                 {
                     randH = rand.Next(tower.getTotalWidth());
                     randY = (tower.getBottomOffsetInt() + 1100) / tower.getNodeHeight() + rand.Next(frequencySpread);

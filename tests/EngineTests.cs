@@ -1,8 +1,12 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using Rapunzel_Demo.ActionFramework;
 using Rapunzel_Demo.input;
 using WRRLibrary;
 using Xunit;
@@ -93,6 +97,76 @@ namespace Rapunzel_Demo.Tests
 
                 cam.getAnimationColorData("Mirrored", ref rect, ref data);
                 Assert.Equal(new[] { Color.Lime, Color.Lime, Color.Red, Color.Red }, data[20..24]);
+            }
+        }
+
+        /// <summary>An opaque box whose contacts count only with one other collidable.</summary>
+        private class Box : ICollidable
+        {
+            public ICollidable CountsWith;
+            public CollidableType CollidableType { get; set; } = CollidableType.Player;
+            public bool CollisionEnabled { get; set; } = true;
+            public Rectangle BoundingRectangle { get; set; } = new Rectangle(0, 0, 50, 50);
+            public Color[] TextureData { get; set; }
+            public CollidableLevel CollisionLevel { get { return CollidableLevel.All; } }
+            public void onCollision(ICollidable collidedWith, Color myColor, Color otherColor) { }
+
+            public bool onCheckCollision(ICollidable collidedWith, Color myColor, Color otherColor)
+            {
+                return collidedWith == CountsWith;
+            }
+        }
+
+        [Fact]
+        public void ACheckFindsAContactThatALaterOverlapDoesNotCount()
+        {
+            using (GameHarness play = new GameHarness())
+            {
+                CollisionManager collisions = new CollisionManager(play.Game);
+                Box checker = new Box(), counted = new Box(), notCounted = new Box();
+                checker.CountsWith = counted;
+                foreach (Box box in new[] { checker, counted, notCounted })
+                    collisions.registerCollidableObject(box);
+
+                Assert.True(collisions.CheckCollisions(checker, CollidableType.Player, CollidableLevel.None));
+            }
+        }
+
+        [Fact]
+        public void ScreenCoordinatesTurnBackIntoTheWorldPointWhenTheViewHasScrolled()
+        {
+            using (GameHarness play = new GameHarness())
+            {
+                play.Game.tower.setBottomOffsetAndViewHeight(300, play.Game.tower.getViewHeight());
+                Vector2 world = new Vector2(400, 500);
+                Vector2 screen = Utilities.Utilities.convertToScreenCoordinates(world);
+                Assert.Equal(world, Utilities.Utilities.convertToWorldCoordinates(screen));
+            }
+        }
+
+        /// <summary>
+        /// Two points a second apart, written with decimal points and read where the locale writes
+        /// decimal commas.
+        /// </summary>
+        [Fact]
+        public void APathPlaysRelativeToItsFirstPointAndHoldsItsLastOne()
+        {
+            string file = Path.GetTempFileName();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                File.WriteAllText(file, "0.5, 1.5\n10.5, 21.5\n");
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                PositionSynchronizer path = new PositionSynchronizer(file, 1.0);
+
+                Assert.Equal(new Vector2(5, 10), path.getCurrentPosition(new GameTime(TimeSpan.FromSeconds(0.25), TimeSpan.Zero)));
+                Assert.Equal(new Vector2(10, 20), path.getCurrentPosition(new GameTime(TimeSpan.FromSeconds(1), TimeSpan.Zero)));
+                Assert.Equal(new Vector2(10, 20), path.getCurrentPosition(new GameTime(TimeSpan.FromSeconds(2), TimeSpan.Zero)));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                File.Delete(file);
             }
         }
 

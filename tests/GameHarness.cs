@@ -97,10 +97,11 @@ namespace Rapunzel_Demo.Tests
         /// <summary>
         /// Starts a match the way the tower size and knight screens do, on a 12-row tower (too
         /// short for the platform rule, so no rope or chain hangs in it) whose nodes are all made
-        /// climbable first, so a test places its own obstacles. Knight i is KnightType i in slot i;
-        /// all four are human, so only a test's keys (player 0) or its hand-over to the AI move one.
+        /// climbable first, so a test places its own obstacles. Knight i is KnightType i in slot i,
+        /// in the first so many slots (all four unless a test asks for fewer); all are human, so only
+        /// a test's keys (player 0) or its hand-over to the AI move one.
         /// </summary>
-        public Player[] StartMatch()
+        public Player[] StartMatch(int knights = 4)
         {
             Tower tower = Game.tower;
             tower.TowerHeight = 12;
@@ -110,7 +111,7 @@ namespace Rapunzel_Demo.Tests
                 for (int row = 0; row < tower.getTotalHeight(); row++)
                     tower.placeNode(climbable, column, row);
             string[] colours = { "Blue", "Red", "Green", "Yellow" };
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < knights; i++)
                 Game.playerManager.addPlayer(i, (KnightType)i, colours[i], true);
             Game.powerUpManager.AddPowerUp();
             ((IGameStateManager)Game.Services.GetService(typeof(IGameStateManager))).ChangeState(Game.PlayingState.Value);

@@ -35,6 +35,21 @@ namespace Rapunzel_Demo.Tests
         }
 
         [Fact]
+        public void AComputerKnightClimbsInAMatchOfTwo()
+        {
+            using (GameHarness play = new GameHarness())
+            {
+                Player[] players = play.StartMatch(2);
+                players[1].isRealPlayer = false;
+                float start = players[1].Pos.Y;
+
+                play.Frames(120);
+                Assert.Null(players[2]);
+                Assert.True(players[1].Pos.Y > start, "computer knight at " + players[1].Pos);
+            }
+        }
+
+        [Fact]
         public void PauseMenuResumesShowsControlsRestartsAndQuits()
         {
             using (GameHarness play = new GameHarness())

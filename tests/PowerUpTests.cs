@@ -52,6 +52,26 @@ namespace Rapunzel_Demo.Tests
         }
 
         /// <summary>
+        /// Unhurt, a computer knight passes over the health potion in front for the speed potion
+        /// behind it, and uses that one.
+        /// </summary>
+        [Fact]
+        public void AComputerKnightUsesThePowerUpItChose()
+        {
+            using (GameHarness play = new GameHarness())
+            {
+                Player knight = play.StartMatch()[0];
+                PickUp(play, knight, Find(play, "Speed Potion"));
+                PickUp(play, knight, Find(play, "Health Potion"));
+
+                knight.AIPowerUpUsage(new GameTime());
+                Assert.Equal("Health Potion", Assert.Single(knight.powerUpList).ToString());
+                play.Frame();
+                Assert.Equal(4, knight.SpeedMultiplier);
+            }
+        }
+
+        /// <summary>
         /// Knight 0 uses the power-up with knight 1 above it in the same column: lightning strikes
         /// the knights higher up, the others drop from above the view onto the knights they touch.
         /// Neither the user nor a knight elsewhere is hurt.
@@ -119,7 +139,7 @@ namespace Rapunzel_Demo.Tests
         /// </summary>
         [Theory]
         [InlineData("Treasure", "Health Potion,Speed Potion,Strength Potion,Ham")]
-        [InlineData("Crate", "Lightning,Piano,Cow")]
+        [InlineData("Crate", "Lightning,Piano,Cow,Anvil")]
         public void ChestsAndCratesBreakUnderSwordHitsAndScatterPowerUps(string name, string contents)
         {
             using (GameHarness play = new GameHarness())
@@ -153,9 +173,25 @@ namespace Rapunzel_Demo.Tests
             }
         }
 
+        /// <summary>A crate can hold each of the four black power-ups, the one anvil too.</summary>
+        [Fact]
+        public void TheAnvilComesOutOfACrate()
+        {
+            using (GameHarness play = new GameHarness())
+            {
+                play.StartMatch();
+                AbstractPowerUps crate = Find(play, "Crate"), anvil = Find(play, "Anvil");
+                crate.Position = new Vector2(775, 49);
+
+                for (int i = 0; i < 100 && anvil.Position != crate.Position; i++)
+                    play.Game.powerUpManager.RandomizeBlackPowerUps(crate);
+                Assert.Equal(crate.Position, anvil.Position);
+            }
+        }
+
         /// <summary>
-        /// The trap snaps on a knight at its height within 500 to its side; farther away, or at
-        /// another height, nothing happens.
+        /// The trap snaps once on a knight at its height within 500 to its side, moving half that
+        /// way over it; farther away, or at another height, nothing happens.
         /// </summary>
         [Fact]
         public void ABearTrapSnapsOnAKnightBesideItAndItFalls()
@@ -165,10 +201,12 @@ namespace Rapunzel_Demo.Tests
                 Player[] knights = play.StartMatch();
                 knights[0].setPosition(600, 441);
                 knights[1].setPosition(1300, 441);
-                Find(play, "BearTrap").Position = new Vector2(700, 441);
+                AbstractPowerUps trap = Find(play, "BearTrap");
+                trap.Position = new Vector2(700, 441);
 
                 Assert.True(play.Until(() => knights[0].getCurrentAction() is FallAction, 300));
-                Assert.True(knights[0].HitPoints <= 0);
+                Assert.Equal(0, knights[0].HitPoints);
+                Assert.Equal(450, trap.Position.X);
                 Assert.Equal(100, knights[1].HitPoints);
                 Assert.Equal(100, knights[2].HitPoints);
             }

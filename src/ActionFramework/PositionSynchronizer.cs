@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Microsoft.Xna.Framework;
 
@@ -25,22 +26,23 @@ namespace Rapunzel_Demo.ActionFramework {
         }
 
         /// <summary>
-        /// Each line must be "x, y"; a line without a comma or with an unparsable number throws,
-        /// and an empty file throws when reading the first position.
+        /// Each line must be "x, y" with a point as the decimal separator, whatever the locale; a
+        /// line without a comma or with an unparsable number throws (the file is closed all the
+        /// same), and an empty file throws when reading the first position.
         /// </summary>
         private void loadFile(string filename) {
-            StreamReader reader = File.OpenText(filename);
-            string line = reader.ReadLine();
-            while (line != null) {
-                string[] rawX_Y = line.Split(new char[] {','});
-                rawX_Y[0] = rawX_Y[0].Trim();
-                rawX_Y[1] = rawX_Y[1].Trim();
-                float x = float.Parse(rawX_Y[0]);
-                float y = float.Parse(rawX_Y[1]);
-                positions.Add(new Vector2(x, y));
-                line = reader.ReadLine();
+            using (StreamReader reader = File.OpenText(filename)) {
+                string line = reader.ReadLine();
+                while (line != null) {
+                    string[] rawX_Y = line.Split(new char[] {','});
+                    rawX_Y[0] = rawX_Y[0].Trim();
+                    rawX_Y[1] = rawX_Y[1].Trim();
+                    float x = float.Parse(rawX_Y[0], CultureInfo.InvariantCulture);
+                    float y = float.Parse(rawX_Y[1], CultureInfo.InvariantCulture);
+                    positions.Add(new Vector2(x, y));
+                    line = reader.ReadLine();
+                }
             }
-            reader.Close();
 
             // Cached once here because getCurrentPosition divides by it every frame.
             numPositions = positions.Count;
@@ -53,15 +55,16 @@ namespace Rapunzel_Demo.ActionFramework {
             // zero, so the clock runs from the start of the game.
             double currentTime = gameTime.TotalGameTime.TotalSeconds - currentCycleStartTime;
 
-            // Past the end the last point is held, and it is not shifted by the first point like
-            // the interpolated results below.
-            if (currentTime > totalTime) return positions[numPositions - 1];
+            // Past the end the last point is held, shifted by the first point like the
+            // interpolated results below.
+            if (currentTime > totalTime) return positions[numPositions - 1] - firstPos;
 
             // Example: 0.5 s over 5 points gives 0.1 s per point, so at 0.25 s posIndex is 2 and
             // the fraction is 0.5.
             double timeIncrement = totalTime / numPositions;
 
-            int posIndex = (int) (currentTime / timeIncrement);
+            // At the very end (or where rounding reaches the count) the last point is used.
+            int posIndex = Math.Min((int) (currentTime / timeIncrement), numPositions - 1);
             Vector2 v0, v1;
             v0 = positions[posIndex];
             v1 = positions[posIndex];

@@ -157,7 +157,7 @@ namespace Rapunzel_Demo.Map
             // Covers the view plus one extra row; near the top it is trimmed to the rows that
             // remain, rounded up. For example, 150 pixels left gives 2 rows.
             int numRows = (viewHeight / nodeHeight) + 2;
-            if ((towerHeight * nodeHeight) < internalBottomOffset + viewHeight + nodeHeight)
+            if ((towerHeight * nodeHeight) <= internalBottomOffset + viewHeight + nodeHeight)
             {
                 int dif = Math.Max(0, (towerHeight * nodeHeight) - internalBottomOffset);
                 numRows = dif / nodeHeight;

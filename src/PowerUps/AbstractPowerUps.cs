@@ -144,8 +144,7 @@ namespace Rapunzel_Demo.PowerUps {
         }
 
         /// <summary>
-        /// While attacking the box uses the attack size, centred by the normal size, so a different
-        /// attack size shifts it off centre.
+        /// While attacking the box uses the attack size, centred on the item's position.
         /// </summary>
         public Rectangle BoundingRectangle {
             get {
@@ -159,9 +158,9 @@ namespace Rapunzel_Demo.PowerUps {
                     return boundingRectangle;
                 }
                 attackBoundingBox.X = (int)Utilities.Utilities.convertToScreenCoordinates(position).X -
-                                          defaultPowerUpRect.Width / 2;
+                                          attackBoundingBox.Width / 2;
                 attackBoundingBox.Y = (int)Utilities.Utilities.convertToScreenCoordinates(position).Y -
-                                      defaultPowerUpRect.Height / 2;
+                                      attackBoundingBox.Height / 2;
                 return attackBoundingBox;
             }
             set { boundingRectangle = value; }

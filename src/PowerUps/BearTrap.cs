@@ -69,27 +69,26 @@ namespace Rapunzel_Demo.PowerUps {
         public override void update(GameTime gameTime) {
             if (!triggered) {
                 foreach (Player p in OurGame.playerManager.players) {
+                    if (p == null) continue;
                     // Only players whose Y lies within half the trap's default height above or
                     // below its position can trip it; with size 100 that is a 50-unit band either
                     // side.
                     if (p.Pos.Y > position.Y - (defaultPowerUpRect.Height / 2) && p.Pos.Y < position.Y + (defaultPowerUpRect.Height / 2)) {
-                        // The left check runs first and moves position.X, so the right check below
-                        // uses the shifted position; a player standing exactly at position.X takes
-                        // the left branch.
+                        // The left check runs first, and the right check only when it fails; a
+                        // player standing exactly at position.X takes the left branch.
                         if (p.Pos.X <= position.X && p.Pos.X >= position.X - attackSizeWidth) {
                             isLeft = true;
                             // The trap recentres over the struck side, since the triggered rect
                             // widens to attackSizeWidth; with 500 that is a 250 shift.
                             position.X += -(attackSizeWidth / 2);
                             triggered = true;
-                            // Damage lands once per player inside the band, but both branches can
-                            // hit in one pass because triggered is not checked again inside the
-                            // loop.
+                            // Damage lands once per player inside the band, since triggered is
+                            // not checked again inside the loop.
                             p.hitPoints -= damage;
                             if (p.isRealPlayer) input.ButtonHandler.VibrateController(p.player_id, vibration, vibration);
                             inPossession = false;
                         }
-                        if (p.Pos.X >= position.X && p.Pos.X <= position.X + attackSizeWidth) {
+                        else if (p.Pos.X >= position.X && p.Pos.X <= position.X + attackSizeWidth) {
                             isLeft = false;
                             position.X += attackSizeWidth / 2;
                             triggered = true;

@@ -50,7 +50,7 @@ namespace Rapunzel_Demo.Utilities
             int halfKnightWidth = tower.getNodeWidth() / 2;
 
             float newx = (int)position.X - ((viewportWidth - tower.getWorldTowerWidth())/2);
-            float newy = (int)(viewportHeight - tower.getBottomOffset() - position.Y);
+            float newy = (int)(viewportHeight + tower.getBottomOffset() - position.Y);
 
             resultVec.X = newx;
             resultVec.Y = newy;
