@@ -121,7 +121,8 @@ namespace Rapunzel_Demo
             if (!gameLoading)
             {
                 // In trial mode only knight 0 can be locked. The outer check means that once any
-                // player holds it, no one else can lock in.
+                // player holds it, no one else can lock in; of players pressing in the same frame,
+                // the first in order gets it.
                 if (Guide.IsTrialMode)
                 {
                     //player 0
@@ -134,21 +135,21 @@ namespace Rapunzel_Demo
                             OurGame.AudioBank.playCharacterSelectionSound((KnightType)knight_IDs[0]);
                         }
 
-                        if (Input.WasPressed(1, Buttons.A, Keys.S) && knight_IDs[1] == 0)
+                        else if (Input.WasPressed(1, Buttons.A, Keys.S) && knight_IDs[1] == 0)
                         {
                             hasSelected[1] = true;
                             selected.Add(knight_IDs[1]);
                             OurGame.AudioBank.playCharacterSelectionSound((KnightType)knight_IDs[1]);
                         }
 
-                        if (Input.WasPressed(2, Buttons.A, Keys.G) && knight_IDs[2] == 0)
+                        else if (Input.WasPressed(2, Buttons.A, Keys.G) && knight_IDs[2] == 0)
                         {
                             hasSelected[2] = true;
                             selected.Add(knight_IDs[2]);
                             OurGame.AudioBank.playCharacterSelectionSound((KnightType)knight_IDs[2]);
                         }
 
-                        if (Input.WasPressed(3, Buttons.A, Keys.K) && knight_IDs[3] == 0)
+                        else if (Input.WasPressed(3, Buttons.A, Keys.K) && knight_IDs[3] == 0)
                         {
                             hasSelected[3] = true;
                             selected.Add(knight_IDs[3]);
@@ -846,7 +847,7 @@ namespace Rapunzel_Demo
             // Rings are placed from their texture sizes, so the textures must be loaded before
             // these lines run.
             ring1Pos = new Vector2(GraphicsDevice.Viewport.X, GraphicsDevice.Viewport.Y);
-            ring2Pos = new Vector2(GraphicsDevice.Viewport.Width - ring1.Width, GraphicsDevice.Viewport.Y);
+            ring2Pos = new Vector2(GraphicsDevice.Viewport.Width - ring2.Width, GraphicsDevice.Viewport.Y);
             ring3Pos = new Vector2(0, GraphicsDevice.Viewport.Height - ring3.Height);
             ring4Pos = new Vector2(GraphicsDevice.Viewport.Width - ring4.Width, GraphicsDevice.Viewport.Height - ring4.Height);
             knightFont = Game.Content.Load<SpriteFont>("Textures/testfont");

@@ -77,6 +77,7 @@ namespace Rapunzel_Demo
             else
             {
                 time = (int)DateTime.Now.Ticks;
+                elapsed = 0;
                 credits1 = Game.Content.Load<Texture2D>("Textures/Credits/credits1");
                 credits2 = Game.Content.Load<Texture2D>("Textures/Credits/credits2");
                 credits3 = Game.Content.Load<Texture2D>("Textures/Credits/credits3");

@@ -75,9 +75,10 @@ namespace Rapunzel_Demo
                 if (Guide.IsTrialMode && selected == 0)
                 {
                     loading = true;
-                    // The loading screen is drawn straight away, because Initialize runs
-                    // synchronously inside this Update.
+                    // The loading screen is drawn and shown straight away, because Initialize
+                    // runs synchronously inside this Update.
                     drawLoading();
+                    GraphicsDevice.Present();
                     // Tower heights are 80, 160 and 300 for the small, medium and large entries.
                     OurGame.tower.TowerHeight = 80;
                     OurGame.tower.Initialize();
@@ -91,6 +92,7 @@ namespace Rapunzel_Demo
                 {
                     loading = true;
                     drawLoading();
+                    GraphicsDevice.Present();
                     if (selected == 0) OurGame.tower.TowerHeight = 80;
                     if (selected == 1) OurGame.tower.TowerHeight = 160;
                     if (selected == 2) OurGame.tower.TowerHeight = 300;

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -38,6 +40,33 @@ namespace Rapunzel_Demo.Tests
                 Assert.False(exited);
                 play.Press(Keys.Enter);
                 Assert.True(exited);
+            }
+        }
+
+        /// <summary>
+        /// The credits time themselves by the clock, so the test sets their start 14 seconds back
+        /// instead of waiting.
+        /// </summary>
+        [Fact]
+        public void CreditsCloseAfterThirteenSecondsAndStayOpenWhenChosenAgain()
+        {
+            using (GameHarness play = new GameHarness())
+            {
+                play.Press(Keys.Enter);
+                play.Press(Keys.Down);
+                play.Press(Keys.Down);
+                play.Press(Keys.Enter);
+                CreditsState credits = (CreditsState)play.Game.CreditsState;
+                Assert.Same(credits, play.State);
+
+                typeof(CreditsState).GetField("time", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(credits, (int)DateTime.Now.Ticks - 140000000);
+                play.Frames(3);
+                Assert.Same(play.Game.StartMenuState.Value, play.State);
+
+                play.Press(Keys.Enter);
+                play.Frames(2);
+                Assert.Same(credits, play.State);
             }
         }
 
