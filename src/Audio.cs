@@ -305,12 +305,12 @@ namespace Rapunzel_Demo
                     break;
             }
         }
-        public void playLightingSound()
+        public void playLightningSound()
         {
             // The roll is 0 to 3, one value for each of the four lightning clips.
-            int lightingSound = random.Next(0, 4);
+            int lightningSound = random.Next(0, 4);
 
-            switch (lightingSound)
+            switch (lightningSound)
             {
                 case 0:
                     SoundEffect soundEffect1 = game.Content.Load<SoundEffect>("Audio\\lightning1");

@@ -48,8 +48,8 @@ namespace Rapunzel_Demo
 
         public void setupHud(Player play, Game game)
         {
-            int numPlayers = play.player_id;
-            int xx = 0, y = 0;
+            int playerId = play.player_id;
+            int x = 0, y = 0;
 
             // Scales the 220 by 200 design size from a 1280 by 720 safe area.
             int w = 220 * game.GraphicsDevice.Viewport.TitleSafeArea.Width / 1280;
@@ -59,27 +59,27 @@ namespace Rapunzel_Demo
 
             // player_id 0 to 3 picks a corner: top-left, top-right, bottom-left, bottom-right. Any
             // other id gets the origin.
-            switch (numPlayers)
+            switch (playerId)
             {
                 case 0:
-                    xx = game.GraphicsDevice.Viewport.TitleSafeArea.X;
+                    x = game.GraphicsDevice.Viewport.TitleSafeArea.X;
                     y = game.GraphicsDevice.Viewport.TitleSafeArea.Y;
                     break;
                 case 1:
-                    xx = game.GraphicsDevice.Viewport.TitleSafeArea.X + game.GraphicsDevice.Viewport.TitleSafeArea.Width - defaultHudRect.Width;
+                    x = game.GraphicsDevice.Viewport.TitleSafeArea.X + game.GraphicsDevice.Viewport.TitleSafeArea.Width - defaultHudRect.Width;
                     y = game.GraphicsDevice.Viewport.TitleSafeArea.Y;
                     break;
                 case 2:
-                    xx = game.GraphicsDevice.Viewport.TitleSafeArea.X;
+                    x = game.GraphicsDevice.Viewport.TitleSafeArea.X;
                     y = game.GraphicsDevice.Viewport.TitleSafeArea.Y + game.GraphicsDevice.Viewport.TitleSafeArea.Height - defaultHudRect.Height;
                     break;
                 case 3:
-                    xx = game.GraphicsDevice.Viewport.TitleSafeArea.X + game.GraphicsDevice.Viewport.TitleSafeArea.Width - defaultHudRect.Width;
+                    x = game.GraphicsDevice.Viewport.TitleSafeArea.X + game.GraphicsDevice.Viewport.TitleSafeArea.Width - defaultHudRect.Width;
                     y = game.GraphicsDevice.Viewport.TitleSafeArea.Y + game.GraphicsDevice.Viewport.TitleSafeArea.Height - defaultHudRect.Height;
                     break;
             }
 
-            defaultHudRect.X = xx;
+            defaultHudRect.X = x;
             defaultHudRect.Y = y;
 
             powerUp = new Texture2D[numPowerUps];
@@ -87,10 +87,10 @@ namespace Rapunzel_Demo
 
             player = play;
 
-            borderPosition = new Vector2(xx, y);
-            playerPosition = new Vector2(xx + 43, y + 37);
+            borderPosition = new Vector2(x, y);
+            playerPosition = new Vector2(x + 43, y + 37);
             
-            int pointX = xx + defaultHudRect.Width / 2;
+            int pointX = x + defaultHudRect.Width / 2;
 			int pointY = y - 10 + defaultHudRect.Height / 2;
             //Create the rectangles to define the position, the size
 			int length = defaultHudRect.Width / 3;
@@ -111,9 +111,9 @@ namespace Rapunzel_Demo
 			powerPrvPos[0] = powerUpPosition[2];
 			powerPrvPos[1] = powerUpPosition[0];
 			powerPrvPos[2] = powerUpPosition[1];
-            lifeBarPosition = new Vector2(xx + 65, y + 60);
+            lifeBarPosition = new Vector2(x + 65, y + 60);
 
-           weaponPosition = new Vector2(xx+133,y+42);
+           weaponPosition = new Vector2(x+133,y+42);
 
             this.game = game;
 

@@ -17,7 +17,7 @@ namespace Rapunzel_Demo
         /// </summary>
         Color white = Color.White, blue = Color.Blue;
 
-        Vector2 posResume, posControls, posQuit, posRestart, center, center2;
+        Vector2 posResume, posControls, posQuit, posRestart, center, centerWording;
 
         /// <summary>
         /// Index order matches the case order in Update. Case 2 sends play back to the start menu,
@@ -126,7 +126,7 @@ namespace Rapunzel_Demo
             // The menu frame and its wording are each centred horizontally at the top of the
             // screen.
             center = new Vector2(GraphicsDevice.Viewport.Width / 2 - pauseMenu.Width / 2, 0);
-            center2 = new Vector2(GraphicsDevice.Viewport.Width / 2 - pauseWords.Width / 2, 0);
+            centerWording = new Vector2(GraphicsDevice.Viewport.Width / 2 - pauseWords.Width / 2, 0);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Rapunzel_Demo
             OurGame.SpriteBatch.Begin();
 
             OurGame.SpriteBatch.Draw(pauseMenu, center, Color.White);
-            OurGame.SpriteBatch.Draw(pauseWords, center2, Color.White);
+            OurGame.SpriteBatch.Draw(pauseWords, centerWording, Color.White);
             if (highlight == 0)
                 OurGame.SpriteBatch.Draw(arrows, posResume, white);
             if (highlight == 1)

@@ -291,15 +291,15 @@ namespace Rapunzel_Demo
             if (myColor.R != 0)
             {
 
-                AbstractAttackingAction aaa = (AbstractAttackingAction)this.getCurrentAction();
-                if (!aaa.HasHit)
+                AbstractAttackingAction attackAction = (AbstractAttackingAction)this.getCurrentAction();
+                if (!attackAction.HasHit)
                 {
-                    aaa.HasHit = true;
+                    attackAction.HasHit = true;
                     p.HitPoints -= this.Strength;
                 }
                 else
                 {
-                    p.KnockBackVector = aaa.knockBackVector;
+                    p.KnockBackVector = attackAction.knockBackVector;
 
                     // reflect the direction of the knockback
                     if (p.pos.X < this.pos.X)
@@ -744,23 +744,23 @@ namespace Rapunzel_Demo
             // Start slots are in node columns, at half-node offsets. With a node width of 100,
             // player 1 starts at x = 250 and player 2 at x = 450. Players 0 and 3 are placed at
             // the tower's left and right limits. Any other id keeps its position.
-            int nWidth = m.getNodeWidth() / 2;
-            int nHeight = m.getNodeHeight() / 2;
+            int halfNodeWidth = m.getNodeWidth() / 2;
+            int halfNodeHeight = m.getNodeHeight() / 2;
             stunTime = 0;
 
             switch (player_id)
             {
                 case 0:
-                    pos = new Vector2(m.getLeftLimit() + nWidth, nHeight);
+                    pos = new Vector2(m.getLeftLimit() + halfNodeWidth, halfNodeHeight);
                     break;
                 case 1:
-                    pos = new Vector2((2 * m.getNodeWidth() + nWidth), nHeight);
+                    pos = new Vector2((2 * m.getNodeWidth() + halfNodeWidth), halfNodeHeight);
                     break;
                 case 2:
-                    pos = new Vector2((4 * m.getNodeWidth() + nWidth), nHeight);
+                    pos = new Vector2((4 * m.getNodeWidth() + halfNodeWidth), halfNodeHeight);
                     break;
                 case 3:
-                    pos = new Vector2((m.getRightLimit() - nWidth), nHeight);
+                    pos = new Vector2((m.getRightLimit() - halfNodeWidth), halfNodeHeight);
                     break;
             }
         }
@@ -769,9 +769,9 @@ namespace Rapunzel_Demo
         public void losepowers()
         {
             powerIndex = 0;
-            foreach (AbstractPowerUps abstractPowerUpse in this.powerUpList)
+            foreach (AbstractPowerUps powerUp in this.powerUpList)
             {
-                abstractPowerUpse.InPossession = false;
+                powerUp.InPossession = false;
             }
             this.powerUpList.Clear();
         }
@@ -793,7 +793,7 @@ namespace Rapunzel_Demo
 
             deathTime = (float)gameTime.TotalGameTime.TotalSeconds;
 
-            Player[] gameArray = OurGame.playerManager.players;
+            Player[] players = OurGame.playerManager.players;
 
             //Set pos Y to be at bottom of tower  i.e. the floor
             pos.Y = tower.getBottomOffsetInt() + tower.getNodeHeight() * 2;
@@ -802,9 +802,9 @@ namespace Rapunzel_Demo
             pos.X = random.Next(0, tower.getTotalWidth()) * tower.getNodeWidth() + tower.getNodeWidth() / 2;
 
             //Check if there are any collisions with other knights
-            for (int i = 0; i < gameArray.Length; i++)
+            for (int i = 0; i < players.Length; i++)
             {
-                if (gameArray[i].player_id != this.player_id)
+                if (players[i].player_id != this.player_id)
                 {
                     // The spot search runs only when the bottom offset is above the height
                     // threshold and the spot lies below the top row.
@@ -812,23 +812,23 @@ namespace Rapunzel_Demo
                     {
                         if (pos.Y < tower.getTotalHeight() * tower.getNodeHeight() - tower.getNodeHeight())
                         {
-                            TowerObject toObj0 = tower.getNodeAt(pos.X, pos.Y - tower.getNodeHeight());
-                            TowerObject toObj = tower.getNodeAt(pos.X, pos.Y);
-                            TowerObject toObj1= tower.getNodeAt(pos.X, pos.Y + tower.getNodeHeight());
+                            TowerObject nodeBelow = tower.getNodeAt(pos.X, pos.Y - tower.getNodeHeight());
+                            TowerObject node = tower.getNodeAt(pos.X, pos.Y);
+                            TowerObject nodeAbove= tower.getNodeAt(pos.X, pos.Y + tower.getNodeHeight());
                             // Each retry picks a new random column and moves up one row. The
                             // search stops once there is no overlap, the nodes at, above and below
                             // the spot are climbable or empty, and x is within the tower limits.
                             while (OurGame.CollisionManager.CheckCollisions(this, CollidableType.Player | 
                                 CollidableType.TowerObject | CollidableType.PlatformObject, 
-                                CollidableLevel.All, false) || (toObj0 != null && !toObj0.isObjectClimbable()) || 
-                                (toObj != null && !toObj.isObjectClimbable()) ||
-                                (toObj1 != null && !toObj1.isObjectClimbable()) || pos.X < tower.getLeftLimit() || pos.X > tower.getRightLimit())
+                                CollidableLevel.All, false) || (nodeBelow != null && !nodeBelow.isObjectClimbable()) || 
+                                (node != null && !node.isObjectClimbable()) ||
+                                (nodeAbove != null && !nodeAbove.isObjectClimbable()) || pos.X < tower.getLeftLimit() || pos.X > tower.getRightLimit())
                             {
                                 pos.X = random.Next(0, tower.getTotalWidth()) * tower.getNodeWidth() + tower.getNodeWidth() / 2;
                                 pos.Y += tower.getNodeHeight();
-                                toObj0 = tower.getNodeAt(pos.X, pos.Y - tower.getNodeHeight());
-                                toObj = tower.getNodeAt(pos.X, pos.Y);
-                                toObj1 = tower.getNodeAt(pos.X, pos.Y + tower.getNodeHeight());
+                                nodeBelow = tower.getNodeAt(pos.X, pos.Y - tower.getNodeHeight());
+                                node = tower.getNodeAt(pos.X, pos.Y);
+                                nodeAbove = tower.getNodeAt(pos.X, pos.Y + tower.getNodeHeight());
                             }
                         }
                     }

@@ -322,16 +322,16 @@ namespace Rapunzel_Demo
                     }
                     // Each direction's six-step score must strictly beat the best so far, so ties
                     // keep the earlier choice in the order up, left, right, down.
-                    int numUpHits = 0;
-                    int numSideHits = 0;
+                    int mostHits = 0;
+                    int numOfHits = 0;
                     int bestCol = colForPos;
 
                     if (rowForPos < tower.getTotalHeight() - 1)
                     {
-                        numSideHits = checkMove(colForPos, rowForPos + 1,6);
-                        if (numSideHits > numUpHits)
+                        numOfHits = checkMove(colForPos, rowForPos + 1,6);
+                        if (numOfHits > mostHits)
                         {
-                            numUpHits = numSideHits;
+                            mostHits = numOfHits;
                             classType = typeof(StandardClimbUp);
                         }
 
@@ -340,7 +340,7 @@ namespace Rapunzel_Demo
                     {
                         // On the top row there is nothing left to search, so the knight always
                         // climbs up.
-                        numUpHits = rowForPos + 1;
+                        mostHits = rowForPos + 1;
                         classType = typeof(StandardClimbUp);
                         players[index].addPendingAction(gameTime, players[index].getActionByType(classType));
                         continue;
@@ -348,30 +348,30 @@ namespace Rapunzel_Demo
                     if (colForPos > 0)
                     {
                         //check left
-                        numSideHits = checkMove(colForPos - 1, rowForPos, 6);
-                        if (numSideHits > numUpHits)
+                        numOfHits = checkMove(colForPos - 1, rowForPos, 6);
+                        if (numOfHits > mostHits)
                         {
-                            numUpHits = numSideHits;
+                            mostHits = numOfHits;
                             classType = typeof(StandardClimbLeft);
                             bestCol = colForPos - 1;
                         }
                     }
                     if (colForPos < tower.getTotalWidth() - 1)
                     {
-                        numSideHits = checkMove(colForPos + 1, rowForPos, 6);
+                        numOfHits = checkMove(colForPos + 1, rowForPos, 6);
                         //check right
-                        if (numSideHits > numUpHits)
+                        if (numOfHits > mostHits)
                         {
-                            numUpHits = numSideHits;
+                            mostHits = numOfHits;
                             classType = typeof(StandardClimbRight);
                             bestCol = colForPos + 1;
                         }
                     }
                     //check down
-                    numSideHits = checkMove(colForPos, rowForPos - 1, 6);
-                    if (numSideHits > numUpHits)
+                    numOfHits = checkMove(colForPos, rowForPos - 1, 6);
+                    if (numOfHits > mostHits)
                     {
-                        numUpHits = numSideHits;
+                        mostHits = numOfHits;
                         classType = typeof(StandardClimbDown);
                         bestCol = colForPos;
                     }
@@ -563,20 +563,20 @@ namespace Rapunzel_Demo
         public Player GetLastPlayer()
         {
             int minY = tower.getTotalHeight() * tower.getNodeHeight();
-            Player lead_player = null;
+            Player last_player = null;
             foreach(Player p in players)
             {
                 if (p != null && p.hitPoints > 0)
                 {
                     if (p.Pos.Y < minY)
                     {
-                        lead_player = p;
+                        last_player = p;
                         minY = (int)p.Pos.Y;
                     }
                 }
             }
 
-            return lead_player;
+            return last_player;
         }
 
         /// <summary>
@@ -584,21 +584,21 @@ namespace Rapunzel_Demo
         /// </summary>
         public Player GetLeftPlayer()
         {
-            int maxX = tower.getTotalWidth() * tower.getNodeWidth();
-            Player lead_player = null;
+            int minX = tower.getTotalWidth() * tower.getNodeWidth();
+            Player left_player = null;
             foreach (Player p in players)
             {
                 if (p != null && p.hitPoints > 0)
                 {
-                    if (p.Pos.X < maxX)
+                    if (p.Pos.X < minX)
                     {
-                        lead_player = p;
-                        maxX = (int)p.Pos.X;
+                        left_player = p;
+                        minX = (int)p.Pos.X;
                     }
                 }
             }
 
-            return lead_player;
+            return left_player;
         }
 
         /// <summary>
@@ -607,20 +607,20 @@ namespace Rapunzel_Demo
         public Player GetRightPlayer()
         {
             int maxX = 0;
-            Player lead_player = null;
+            Player right_player = null;
             foreach (Player p in players)
             {
                 if (p != null && p.hitPoints > 0)
                 {
                     if (p.Pos.X > maxX)
                     {
-                        lead_player = p;
+                        right_player = p;
                         maxX = (int)p.Pos.X;
                     }
                 }
             }
 
-            return lead_player;
+            return right_player;
         }
 
     }

@@ -177,7 +177,7 @@ namespace Rapunzel_Demo
 
             Vector2 playerPos = Utilities.Utilities.convertToScreenCoordinates(player.Pos);
 
-            float time = 0.0f;
+            float scrollSpeed = 0.0f;
             
             /* if it's in the top scroll bound, activate the scroll.
              * Scroll up will usually be set to true. */
@@ -188,11 +188,11 @@ namespace Rapunzel_Demo
 
             if (scrollUp)
             {
-                time = 0.4f;
+                scrollSpeed = 0.4f;
             }
 
             // Uses Milliseconds, the 0-999 component of the elapsed time, not the total.
-            tower.setBottomOffsetAndViewHeight(tower.getBottomOffset() + time * gameTime.ElapsedGameTime.Milliseconds, renderTarget.Height);
+            tower.setBottomOffsetAndViewHeight(tower.getBottomOffset() + scrollSpeed * gameTime.ElapsedGameTime.Milliseconds, renderTarget.Height);
         }
 
         public override void Draw(GameTime gameTime)
@@ -238,7 +238,7 @@ namespace Rapunzel_Demo
             int numberOfLevels, SurfaceFormat surface)
         {
             // Figure out if the backbuffer's multisampling settings are compatible with this render target format.
-            int multiSampleType = device.PresentationParameters.MultiSampleCount;
+            int multiSampleCount = device.PresentationParameters.MultiSampleCount;
 
             // Falls back to the display format when the requested format can't be a render target;
             // the multisample check only runs when the format is supported.
@@ -248,9 +248,9 @@ namespace Rapunzel_Demo
                 surface = device.DisplayMode.Format;
             }
             else if (!GraphicsAdapter.DefaultAdapter.QueryRenderTargetFormat(device.GraphicsProfile, surface,
-                DepthFormat.None, multiSampleType, out _, out _, out _))
+                DepthFormat.None, multiSampleCount, out _, out _, out _))
             {
-                multiSampleType = 0;
+                multiSampleCount = 0;
             }
 
             // Set the backbuffer's width and height.
@@ -263,7 +263,7 @@ namespace Rapunzel_Demo
 
             // Create our offscreen 3D rendering buffer (and resolve target, if needed).
             return new RenderTarget2D(device, width, height, numberOfLevels > 1, surface,
-                                      CreateDepthBuffer(device), multiSampleType, RenderTargetUsage.DiscardContents);
+                                      GetDepthFormat(device), multiSampleCount, RenderTargetUsage.DiscardContents);
         }
 
         /// <summary>
@@ -280,16 +280,16 @@ namespace Rapunzel_Demo
             bool requiresSquareOnly = false;
             int maxTextureSize = Game.GraphicsDevice.GraphicsProfile == GraphicsProfile.HiDef ? 4096 : 2048;
 
-            double test;
+            double exponent;
 
             if (requiresPower2)
             {
                 changed = true;
                 // For example, 1200 gives ceil(log2 1200) = 11, so 2048.
-                test = Math.Ceiling(Math.Log(width) / Math.Log(2));
-                width = (int)Math.Pow(2, test);
-                test = Math.Ceiling(Math.Log(height) / Math.Log(2));
-                height = (int)Math.Pow(2, test);
+                exponent = Math.Ceiling(Math.Log(width) / Math.Log(2));
+                width = (int)Math.Pow(2, exponent);
+                exponent = Math.Ceiling(Math.Log(height) / Math.Log(2));
+                height = (int)Math.Pow(2, exponent);
             }
             if (requiresSquareOnly)
             {
@@ -304,7 +304,7 @@ namespace Rapunzel_Demo
             return changed;
         }
 
-        DepthFormat CreateDepthBuffer(GraphicsDevice device)
+        DepthFormat GetDepthFormat(GraphicsDevice device)
         {
             // The target builds its own depth buffer of its size and multisampling in this format.
             return device.PresentationParameters.DepthStencilFormat;

@@ -119,10 +119,10 @@ namespace Rapunzel_Demo.Map
 
                         // The new object is never stored; the constructor is assumed to register
                         // it with cm.
-                        TowerCollisionClass temp = new TowerCollisionClass(cm, collisionBox, ref collisionData);
+                        TowerCollisionClass collisionObject = new TowerCollisionClass(cm, collisionBox, ref collisionData);
                         //If the tower object is a tower top, set the tower collidable type to be a platform. This is so the player can walk and change gravity correctly.
                         if (segment[i, j].isPlatform())
-                            temp.CollidableType = CollidableType.PlatformObject;
+                            collisionObject.CollidableType = CollidableType.PlatformObject;
 
                     }
                     

@@ -299,11 +299,11 @@ namespace Rapunzel_Demo.PowerUps {
                     // Integer math on the first part: with 16 ms, 500*16/1400 gives 5 before
                     // gravityAccel is added.
                     float gravity = 500 * gameTime.ElapsedGameTime.Milliseconds / 1400 + gravityAccel;
-                    Vector2 vibrate = (float)gameTime.ElapsedGameTime.TotalMilliseconds * velocity / 4;
+                    Vector2 displacement = (float)gameTime.ElapsedGameTime.TotalMilliseconds * velocity / 4;
 
                     distance += Convert.ToInt32(gravity);
-                    position.Y -= ((Convert.ToInt32(gravity) * weight / 4) + vibrate.Y / weight);
-                    position.X += (vibrate.X) / weight;
+                    position.Y -= ((Convert.ToInt32(gravity) * weight / 4) + displacement.Y / weight);
+                    position.X += (displacement.X) / weight;
 
                     // Leaving the horizontal range or the band from the tower bottom to 300 above
                     // the view resets the item and leaves it inactive.

@@ -72,18 +72,18 @@ namespace Rapunzel_Demo.PowerUps
             for (int i = 0; i < 4; i++)
                 if (OurGame.playerManager.players[i].Pos.Y > p.Pos.Y)
                 {
-                    Player temp = OurGame.playerManager.players[i];
-                    temp.addPendingAction(null, temp.getActionByType(typeof(LightningReaction)));
-                    temp.HitPoints -= damage;
-                    if (temp.isRealPlayer)
-                        input.ButtonHandler.VibrateController(temp.player_id,vibration, vibration);
+                    Player target = OurGame.playerManager.players[i];
+                    target.addPendingAction(null, target.getActionByType(typeof(LightningReaction)));
+                    target.HitPoints -= damage;
+                    if (target.isRealPlayer)
+                        input.ButtonHandler.VibrateController(target.player_id,vibration, vibration);
                     // Every struck player is stunned for strikeTime; survivors are raised to
                     // duration below.
-                    temp.StunTime = strikeTime;
-                    OurGame.AudioBank.playLightingSound();
+                    target.StunTime = strikeTime;
+                    OurGame.AudioBank.playLightningSound();
                     OurGame.AudioBank.playElectrocutionSound();
                     //create the rect size we need
-                    Vector2 pos = temp.Pos;//the last know position of the player we're gonnna attack
+                    Vector2 pos = target.Pos;//the last know position of the player we're gonnna attack
                     // Offsets the rectangle by strikeSize - 10 left and up, e.g. 1090 units, so
                     // its corner lands near the target and it extends off screen.
                     pos.X -= (strikeSize - 10);
@@ -91,9 +91,9 @@ namespace Rapunzel_Demo.PowerUps
                     strikeLeftRect[i].X = (int)(Utilities.Utilities.convertToScreenCoordinates(pos).X);
                     strikeLeftRect[i].Y = (int)(Utilities.Utilities.convertToScreenCoordinates(pos).Y);
                     // Only a player left with hit points gets the longer stun of duration seconds.
-                    if (temp.hitPoints >0)
+                    if (target.hitPoints >0)
                     {
-                        temp.StunTime = duration;
+                        target.StunTime = duration;
                     }
                 }
 

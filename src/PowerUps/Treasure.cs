@@ -67,14 +67,14 @@ namespace Rapunzel_Demo.PowerUps
 
         public override void LoadContent(WRRLibrary.CelAnimationManager cam)
         {
-            CelCount temp;
-            temp.NumberOfColumns = 4;
-            temp.NumberOfRows = 5;
-            cam.AddAnimation(this.AnimationName, @"PowerUps\CHEST", temp, 10);
+            CelCount cnt;
+            cnt.NumberOfColumns = 4;
+            cnt.NumberOfRows = 5;
+            cam.AddAnimation(this.AnimationName, @"PowerUps\CHEST", cnt, 10);
 
-            temp.NumberOfColumns = 4;
-            temp.NumberOfRows = 6;
-            cam.AddAnimation("TREASURE_EXPLODE", @"PowerUps\ExplodingTreasureChestSheet", temp, 30);
+            cnt.NumberOfColumns = 4;
+            cnt.NumberOfRows = 6;
+            cam.AddAnimation("TREASURE_EXPLODE", @"PowerUps\ExplodingTreasureChestSheet", cnt, 30);
             base.LoadContent(cam);
         }
 

@@ -30,7 +30,7 @@ namespace Rapunzel_Demo.Utilities
 
         public static Vector2 convertToScreenCoordinates(Vector2 position)
         {
-            int halfKnightWidth = tower.getNodeWidth() / 2;
+            int halfNodeWidth = tower.getNodeWidth() / 2;
 
             // Centres the tower horizontally, so with a 1280 viewport and an 800 wide tower, world
             // X 0 maps to screen X 240.
@@ -47,7 +47,7 @@ namespace Rapunzel_Demo.Utilities
 
         public static Vector2 convertToWorldCoordinates(Vector2 position)
         {
-            int halfKnightWidth = tower.getNodeWidth() / 2;
+            int halfNodeWidth = tower.getNodeWidth() / 2;
 
             float newx = (int)position.X - ((viewportWidth - tower.getWorldTowerWidth())/2);
             float newy = (int)(viewportHeight + tower.getBottomOffset() - position.Y);

@@ -14,10 +14,10 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
 
         public override void LoadContent(WRRLibrary.CelAnimationManager cam)
         {
-            CelCount temp;
-            temp.NumberOfColumns = 1;
-            temp.NumberOfRows = 1;
-            cam.AddAnimation("Idle", "Idle", temp, 30);
+            CelCount cnt;
+            cnt.NumberOfColumns = 1;
+            cnt.NumberOfRows = 1;
+            cam.AddAnimation("Idle", "Idle", cnt, 30);
             base.LoadContent(cam);
         }
 

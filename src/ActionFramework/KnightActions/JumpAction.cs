@@ -123,18 +123,18 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
 
         public override void LoadContent(CelAnimationManager cam)
         {
-            CelCount temp;
-            temp.NumberOfColumns = 1;
-            temp.NumberOfRows = 5;
-            cam.AddAnimation("JumpStart", "VerticalJumpStart", temp, 30);
+            CelCount cnt;
+            cnt.NumberOfColumns = 1;
+            cnt.NumberOfRows = 5;
+            cam.AddAnimation("JumpStart", "VerticalJumpStart", cnt, 30);
 
-            temp.NumberOfColumns = 1;
-            temp.NumberOfRows = 1;
-            cam.AddAnimation("JumpMiddle", "VerticalJumpMiddle", temp, 30);
+            cnt.NumberOfColumns = 1;
+            cnt.NumberOfRows = 1;
+            cam.AddAnimation("JumpMiddle", "VerticalJumpMiddle", cnt, 30);
 
-            temp.NumberOfColumns = 2;
-            temp.NumberOfRows = 5;
-            cam.AddAnimation("JumpEnd", "VerticalJumpEnd", temp, 30);
+            cnt.NumberOfColumns = 2;
+            cnt.NumberOfRows = 5;
+            cam.AddAnimation("JumpEnd", "VerticalJumpEnd", cnt, 30);
 
             base.LoadContent(cam);
         }
@@ -170,13 +170,13 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
                 // else latch onto a climbable node inside the tower limits.
                 TowerObject node = this.tower.getNodeAt(player.Pos.X, player.Pos.Y);
 
-                float rapVsPos  =  player.Pos.X;
+                float playerX  =  player.Pos.X;
 
                 // Bool of if the collided node is climbable
                 bool colOnClibableNode = node != null 
                                 && node.isObjectClimbable()
-                                && rapVsPos >= this.tower.getLeftLimit() 
-                                && rapVsPos <= this.tower.getRightLimit();
+                                && playerX >= this.tower.getLeftLimit() 
+                                && playerX <= this.tower.getRightLimit();
                 
                 // If swing rope vertically, then stop immediately and start swing rope action.
                 if(collisionManager.CheckCollisions(player, CollidableType.RopeObject, CollidableLevel.Ropes)

@@ -69,18 +69,18 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions
 		public override bool canHandleCommand(GameTime gameTime, GenericActionCommands command)
 		{
 			bool goodCommand = false;
-			float nextx = player.Pos.X;
+			float currentX = player.Pos.X;
 			if (command == GenericActionCommands.MoveLeft)
 			{
 				// Past the left limit the command is still accepted, but velocity stays zero so
 				// the knight stops.
-				if (nextx > tower.getLeftLimit())
+				if (currentX > tower.getLeftLimit())
 					sidewaysVelocity = -sidewaysMovementSpeed;
 				goodCommand = true;
 			}
 			else if (command == GenericActionCommands.MoveRight)
 			{
-				if (nextx < tower.getRightLimit())
+				if (currentX < tower.getRightLimit())
 					sidewaysVelocity = sidewaysMovementSpeed;
 				goodCommand = true;
 			}

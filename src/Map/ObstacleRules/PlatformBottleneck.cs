@@ -21,7 +21,7 @@ namespace Rapunzel_Demo.Map.ObstacleRules
             int weakSpotX = rand.Next(tWidth);
             // The chain sits half the tower width away from the gap, wrapping round; with width 10
             // and gap 7 it goes at 2.
-            int hair_x = (weakSpotX + tWidth / 2) % tWidth;
+            int chain_x = (weakSpotX + tWidth / 2) % tWidth;
 
             for (int x = 0; x < (int)tower.getTotalWidth(); x++)
             {
@@ -32,7 +32,7 @@ namespace Rapunzel_Demo.Map.ObstacleRules
                  if(x!=weakSpotX)
                      tower.placeNode(TowerObjectFactory.getInstance().getObjectByIndex(spikeObjectIndexStart + rand.Next(2)), x, baseRow + 5);
             }
-            tower.createChain(hair_x, baseRow + 4, true);
+            tower.createChain(chain_x, baseRow + 4, true);
 
 
             tower.createHairStrand(weakSpotX, baseRow + 7);

@@ -23,15 +23,15 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.AttackingActions
         public override void LoadContent(CelAnimationManager cam)
         {
             // Animation Info
-            CelCount s;
-            s.NumberOfColumns = 3;
-            s.NumberOfRows = 4;
+            CelCount celSize;
+            celSize.NumberOfColumns = 3;
+            celSize.NumberOfRows = 4;
 
-            cam.AddAnimation("StandardAttackLeft", "AttackSlashLeft", s, 30);
+            cam.AddAnimation("StandardAttackLeft", "AttackSlashLeft", celSize, 30);
             // This must match the cel count and the fps passed to AddAnimation. Here that is 12
             // cels × 33.3 ms = 400 ms. Changing either value without the other makes the timing go
             // out of step with the animation.
-            millisecondsForAnimation = (1000f / 30) * s.NumberOfColumns * s.NumberOfRows;
+            millisecondsForAnimation = (1000f / 30) * celSize.NumberOfColumns * celSize.NumberOfRows;
 
             base.LoadContent(cam);
 

@@ -27,13 +27,13 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
         {
 
             // Animation Info
-            CelCount l;
+            CelCount celSize;
             // A 2 by 7 sheet holds 14 cels, played at 15 fps, which takes about 0.93 seconds and
             // so roughly matches the time set above.
-            l.NumberOfColumns = 2;
-            l.NumberOfRows = 7;
+            celSize.NumberOfColumns = 2;
+            celSize.NumberOfRows = 7;
 
-            cam.AddAnimation("ThrownObjectReaction", "ThrownObjectReaction", l, 15);
+            cam.AddAnimation("ThrownObjectReaction", "ThrownObjectReaction", celSize, 15);
             base.LoadContent(cam);
         }
 
