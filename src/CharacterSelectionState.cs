@@ -252,8 +252,7 @@ namespace Rapunzel_Demo
                         while (!hasSelected[i])
                         {
                             Random random = new Random();
-                            int temp = random.Next(5);
-                            int index = temp;
+                            int index = random.Next(numCharacters);
                             if (!selected.Contains(index))
                             {
                                 knight_IDs[i] = index;

@@ -88,7 +88,7 @@ namespace Rapunzel_Demo
                         // The tower and all four players are reset before leaving, so the next
                         // match does not inherit this one's positions or winner.
                         OurGame.tower.Initialize();
-                        OurGame.tower.setBottomOffsetAndViewHeight(0, ((Game1)Game).camera.GetHeight());
+                        OurGame.tower.setBottomOffsetAndViewHeight(0, OurGame.camera.GetHeight());
                         // This assumes exactly four players always exist in players.
                         for (int index = 0; index < 4; index++)
                             OurGame.playerManager.players[index].resetPlayer();
@@ -101,7 +101,7 @@ namespace Rapunzel_Demo
                         break;
                     case 3:
                         OurGame.tower.Initialize();
-                        OurGame.tower.setBottomOffsetAndViewHeight(0, ((Game1)Game).camera.GetHeight());
+                        OurGame.tower.setBottomOffsetAndViewHeight(0, OurGame.camera.GetHeight());
                         for (int index = 0; index < 4; index++)
                             OurGame.playerManager.players[index].resetPlayer();
                         OurGame.playerManager.WinningKnightType = KnightType.None;

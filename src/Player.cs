@@ -638,10 +638,10 @@ namespace Rapunzel_Demo
             // The speed timer works the same way. Any multiplier other than speedConstant (2)
             // reverts to 2 after speedTime seconds (50 by default). This covers the 1.8 set on
             // death and the values set by the number keys.
-            if (speedMultiplier == ((float)speedConstant))
+            if (speedMultiplier == speedConstant)
                 startTimeSpeed = (float)gameTime.TotalGameTime.TotalSeconds;
             else if ((gameTime.TotalGameTime.TotalSeconds - startTimeSpeed) > speedTime)
-                speedMultiplier = ((float)speedConstant);
+                speedMultiplier = speedConstant;
 
             // Y grows upward. Passing one node above the tower's total height marks the top as
             // reached.
@@ -732,8 +732,7 @@ namespace Rapunzel_Demo
                 return;
             }
 
-            AbstractPowerUps p = this.projectiles.First();
-            p.throwItem(aimVelocity);
+            this.projectiles.First().throwItem(aimVelocity);
         } 
         #endregion
 
@@ -846,7 +845,7 @@ namespace Rapunzel_Demo
             hasBeenHit = false;
             hitPoints = 100;
             strength = 20;
-            speedMultiplier = ((float)speedConstant);
+            speedMultiplier = speedConstant;
             losepowers();
             resetActions();
         }
@@ -873,13 +872,13 @@ namespace Rapunzel_Demo
 
                 // Aim is the position gap divided by 100. A lead 300 units to the right gives an X
                 // of 3. Y is flipped for screen direction.
-                aimVelocity.X = ((float)(lead.Pos.X - Pos.X) / 100) * 1;
-                aimVelocity.Y = ((float)(Pos.Y - lead.Pos.Y) / 100) * 1;
+                aimVelocity.X = ((lead.Pos.X - Pos.X) / 100) * 1;
+                aimVelocity.Y = ((Pos.Y - lead.Pos.Y) / 100) * 1;
 
                 // A positive Y (target below) is boosted by twice the strength. With strength 20
                 // and a gap of 100, Y becomes 40.
                 if (aimVelocity.Y > 0)
-                    aimVelocity.Y = strength * 2 * ((float)(Pos.Y - lead.Pos.Y) / 100) * 1;
+                    aimVelocity.Y = strength * 2 * ((Pos.Y - lead.Pos.Y) / 100) * 1;
 
                 throwItem();
             }

@@ -254,8 +254,7 @@ namespace Rapunzel_Demo
                         
                     
                     //rope climb is the other choice
-                    List<RopeSimulator> l = tower.getVisibleRopeSimObjects();
-                    foreach (RopeSimulator r in l)
+                    foreach (RopeSimulator r in tower.getVisibleRopeSimObjects())
                     {
                         Vector2 p = r.getBasePoint();
                         // A rope counts only when the knight is vertically between its extended
@@ -466,8 +465,7 @@ namespace Rapunzel_Demo
                         mostHits = numOfHits;
                     }
                 }
-                List<RopeSimulator> l = tower.getVisibleRopeSimObjects();
-                foreach (RopeSimulator r in l)
+                foreach (RopeSimulator r in tower.getVisibleRopeSimObjects())
                 {
                     Vector2 p = r.getBasePoint();
                     // Rope rows come from pixels: base row and tip row. A cell strictly between

@@ -179,13 +179,11 @@ namespace Rapunzel_Demo
         //Adds power ups to specific places
         public void AddPowerUp()
         {
-            Vector2 loc;
             for (int i = 0; i < list.Count(); i++)
             {
                 // Every item, holders included, is placed and switched on; randResetNodePos leaves
                 // holders at column 0, row -10.
-                loc = randResetNodePos(powerUps[i]);
-                powerUps[i].Position = loc;
+                powerUps[i].Position = randResetNodePos(powerUps[i]);
                 powerUps[i].Active = true;
                 powerUps[i].CollisionEnabled = true;
             }
@@ -198,7 +196,6 @@ namespace Rapunzel_Demo
         /// </summary>
         public Vector2 randResetNodePos(AbstractPowerUps ap)
         {
-            Vector2 node;
             int randH = 0;
             int randY = -10;
 
@@ -227,8 +224,7 @@ namespace Rapunzel_Demo
             {
                 randY = tower.getTotalHeight() + 100;
             }
-            node = tower.getNodePosition(randH, randY);
-            return node;
+            return tower.getNodePosition(randH, randY);
         }
 
         //Reactivates power ups if they are off screen

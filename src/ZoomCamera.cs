@@ -148,8 +148,8 @@ namespace Rapunzel_Demo
                 if (targetCameraPosition.Z < cameraPosition.Z)
                     percentToMove = 0.005f;
                 
-                cameraPosition.Y = (float)(cameraPosition.Y + (targetCameraPosition.Y - cameraPosition.Y) * (percentToMove));
-                cameraPosition.Z = (float)(cameraPosition.Z + (targetCameraPosition.Z - cameraPosition.Z) * (percentToMove));
+                cameraPosition.Y = cameraPosition.Y + (targetCameraPosition.Y - cameraPosition.Y) * (percentToMove);
+                cameraPosition.Z = cameraPosition.Z + (targetCameraPosition.Z - cameraPosition.Z) * (percentToMove);
 
                 int originalBottomOffset = tower.getBottomOffsetInt();
                 float offSet = leadPlayerPos.Y / renderTarget.Height;
@@ -199,9 +199,8 @@ namespace Rapunzel_Demo
         {
             // The target has to be unset before it can be read as the texture drawn this frame.
             DisableRenderTarget();
-            Texture2D texture = renderTarget;
             Game.GraphicsDevice.Clear(Color.Black);
-            effect.Texture = texture;
+            effect.Texture = renderTarget;
             effect.World = Matrix.Identity;
             // Rebuilt on every draw so that camera moves from Update take effect.
             UpdateViewMatrix();

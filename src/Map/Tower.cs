@@ -170,7 +170,7 @@ namespace Rapunzel_Demo.Map
                 visibleSegment = new TowerObject[towerWidth, numRows];
             }
             //slightly larger than visible view
-            int startRow = (int)(internalBottomOffset / nodeHeight);
+            int startRow = internalBottomOffset / nodeHeight;
             for (int i = startRow, j = 0; j < numRows; j++)
             {
                 for (int z = 0; z < towerWidth; z++)
@@ -258,7 +258,7 @@ namespace Rapunzel_Demo.Map
         // Passed the player's y position, this function returns the row number where it is.
         public int getRowForPosition(float y)
         {
-            return (int)(y / (float)nodeHeight);
+            return (int)(y / nodeHeight);
         }
 
         // The columns are in the middle of the tower!
@@ -266,7 +266,7 @@ namespace Rapunzel_Demo.Map
         {
             // Uses even nodeWidth spacing, so X=1245 maps to column 6 while getNodePosition puts
             // column 6's center at 1245.
-            return (int)(x / (float)nodeWidth);
+            return (int)(x / nodeWidth);
         }
 
         // gets the position of a node at col,row
@@ -374,8 +374,8 @@ namespace Rapunzel_Demo.Map
             // MaxSegments - 1, and MaxSegments must be greater than MinSegments.
             int numSegments = rand.Next(ropeSimObj.MaxSegments - ropeSimObj.MinSegments) + ropeSimObj.MinSegments;
 
-            float x = (float)columnCenters[col];
-            float y = (float)(row * nodeHeight) + (nodeHeight / 2);
+            float x = columnCenters[col];
+            float y = row * nodeHeight + (nodeHeight / 2);
 
             ropeSimObj.init(x, y, numSegments);
             placeNode(TowerObjectFactory.getInstance().getRandomHairOpeningObject(), col, row);

@@ -54,7 +54,7 @@ namespace Rapunzel_Demo.Map
             destRect = new Rectangle();
             //Gets the content manager of each column
             for (int i = 0; i < numColumns; i++) {
-                cams[i] = new CelAnimationManager((Game)OurGame, @"Textures\Tower\Tiles\Column", false);
+                cams[i] = new CelAnimationManager(OurGame, @"Textures\Tower\Tiles\Column", false);
                 game.Components.Add(cams[i]);
             }
         }

@@ -104,7 +104,7 @@ namespace Rapunzel_Demo.PowerUps
             }
 
             // Turns inactive 700 ms after the burst until reset.
-            if ((double)(gameTime.TotalGameTime.TotalMilliseconds - timeUsed) > 700)
+            if (gameTime.TotalGameTime.TotalMilliseconds - timeUsed > 700)
             {
                 this.isActive = false;
             }

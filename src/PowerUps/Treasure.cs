@@ -107,7 +107,7 @@ namespace Rapunzel_Demo.PowerUps
             }
 
             // Goes inactive 700 ms after bursting; reset brings it back.
-            if ((double)(gameTime.TotalGameTime.TotalMilliseconds - timeUsed) > 700)
+            if (gameTime.TotalGameTime.TotalMilliseconds - timeUsed > 700)
             {
                 this.isActive = false;
             }

@@ -23,7 +23,7 @@ namespace Rapunzel_Demo.Map.ObstacleRules
             // and gap 7 it goes at 2.
             int chain_x = (weakSpotX + tWidth / 2) % tWidth;
 
-            for (int x = 0; x < (int)tower.getTotalWidth(); x++)
+            for (int x = 0; x < tower.getTotalWidth(); x++)
             {
                  tower.placeNode(TowerObjectFactory.getInstance().getObjectByIndex(spikeObjectIndexStart+rand.Next(2)), x, baseRow + 1);
                  tower.placeNode(TowerObjectFactory.getInstance().getObjectByIndex(platformIndex), x, baseRow + 2);

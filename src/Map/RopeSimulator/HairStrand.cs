@@ -75,7 +75,7 @@ namespace Rapunzel_Demo.Map.RopeSimulator
                 Vector2 realStartPoint = Utilities.Utilities.convertToScreenCoordinates(startPoint);
 
                 /// find the depth by relative position
-                float depth = ((float)ropeCount) / ((float)getNumSegments());
+                float depth = ((float)ropeCount) / getNumSegments();
                 
                 // since we have 13 lines of hair we need to select which textures they should use
                 int which = (ropeCount % 13);

@@ -174,7 +174,7 @@ namespace Rapunzel_Demo.Map.RopeSimulator
 
             // Acceleration = force * 0.25 * dt / 0.05, that is 5 * force * dt. It uses real
             // elapsed time, so the swing speed does not depend on frame rate.
-            float rotationalAcceleration = rotationalForce * rotationalVelocityDamper * elapsedTime / (float)mass;
+            float rotationalAcceleration = rotationalForce * rotationalVelocityDamper * elapsedTime / mass;
             rotationalVelocity += rotationalAcceleration;
             // Clamp to ±0.5 radians per second so large forces cannot spin the segment.
             if (Math.Abs(rotationalVelocity) > maxRotationalVelocity)

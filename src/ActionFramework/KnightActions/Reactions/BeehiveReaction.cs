@@ -33,7 +33,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
 
 		public override void Update(GameTime gameTime)
 		{
-			elapsedTime += (double)gameTime.ElapsedGameTime.TotalSeconds;
+			elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
 
 			if (elapsedTime > time)
 			{
