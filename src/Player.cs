@@ -373,7 +373,7 @@ namespace Rapunzel_Demo
             hitPoints = 100;
             lives = 3;
 
-            speedMultiplier = 2.0f;
+            speedMultiplier = speedConstant;
             strength = 20;
             reach = 45;
 
@@ -585,7 +585,7 @@ namespace Rapunzel_Demo
                 {
                     this.collisionEnabled = true;
                     this.vulnerable = true;
-                    this.speedMultiplier = 2;
+                    this.speedMultiplier = speedConstant;
                     if (OurGame.CollisionManager.CheckCollisions(this, CollidableType.Player | CollidableType.TowerObject | CollidableType.PlatformObject, CollidableLevel.None, false))
                     {
                         hitPoints = 0;

@@ -117,7 +117,7 @@ namespace Rapunzel_Demo.PowerUps
 			rotateOrigin.X = size / 2;
 			rotateOrigin.Y = size / 2;
 			if (isAttacking)
-				spriteBatch.Draw(texture, defaultPowerUpRect, null, Color.White, rotation, rotateOrigin, 0, 0);
+				spriteBatch.Draw(texture, defaultPowerUpRect, null, Color.White, rotation, rotateOrigin, SpriteEffects.None, 0);
 			else
 				cam.Draw(gameTime, AnimationName, spriteBatch, ref defaultPowerUpRect);
 		}

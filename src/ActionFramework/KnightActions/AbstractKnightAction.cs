@@ -101,8 +101,8 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions {
 
             /* divide by 5 because during collision detection we only use every 5th pixel. */
             Color[] unscaledColorData =
-                new Color[(defaultKnightRect.Width*defaultKnightRect.Height)/5];
-            Color[] scaledColorData = new Color[(boundingBox.Width*boundingBox.Height)/5];
+                new Color[(defaultKnightRect.Width*defaultKnightRect.Height)/CollisionManager.CollisionSamples];
+            Color[] scaledColorData = new Color[(boundingBox.Width*boundingBox.Height)/CollisionManager.CollisionSamples];
             tempCAM.getAnimationColorData("Collision", ref defaultKnightRect, ref unscaledColorData);
 
             // Samples every 5th pixel in both directions inside boundingBox, copying from the full
@@ -110,17 +110,17 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions {
             int i = 0;
             for (int startRow = boundingBox.Top;
                  startRow < boundingBox.Bottom;
-                 startRow += 5) {
+                 startRow += CollisionManager.CollisionSamples) {
                 for (int startCol = boundingBox.Left;
                      startCol < boundingBox.Right;
-                     startCol += 5) {
+                     startCol += CollisionManager.CollisionSamples) {
                     // Example: a 140-wide box gives 28 samples per row, and the row step here
                     // multiplies by the full width 140.
-                    int arrayIndex = (startCol - boundingBox.Left)/5 +
-                                     (startRow - boundingBox.Top)/5*boundingBox.Width;
+                    int arrayIndex = (startCol - boundingBox.Left)/CollisionManager.CollisionSamples +
+                                     (startRow - boundingBox.Top)/CollisionManager.CollisionSamples*boundingBox.Width;
                     scaledColorData[arrayIndex] =
-                        unscaledColorData[startCol/5 +
-                                          startRow/5*defaultKnightRect.Width];
+                        unscaledColorData[startCol/CollisionManager.CollisionSamples +
+                                          startRow/CollisionManager.CollisionSamples*defaultKnightRect.Width];
                     i++;
                 }
             }

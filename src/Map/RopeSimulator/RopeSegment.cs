@@ -140,7 +140,7 @@ namespace Rapunzel_Demo.Map.RopeSimulator
             if (textureData == null)
             {
                 cam.AddAnimation("Collision", "RopeSimCollide", c, 1);
-                textureData = new Color[r.Width * r.Height / 5];
+                textureData = new Color[r.Width * r.Height / CollisionManager.CollisionSamples];
 
                 cam.getAnimationColorData("Collision", ref r, ref textureData);
             }

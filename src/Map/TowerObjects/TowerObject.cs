@@ -173,7 +173,7 @@ namespace Rapunzel_Demo.Map.TowerObjects
 				// below the array length minus one.
 				tempManager.AddAnimation("Collision", collisionTextures[objectIndex + 1], cnt, 1);
 				//we will throw away the tempManager after collisiondata is obtained
-				collisionData = new Color[colRect.Width * colRect.Height / 5];
+				collisionData = new Color[colRect.Width * colRect.Height / CollisionManager.CollisionSamples];
 				// The buffer holds a fifth of the 200 by 98 rectangle, 19600 / 5 = 3920 colors; a
 				// change to the rectangle changes the buffer size with it.
 				tempManager.getAnimationColorData("Collision", ref colRect, ref collisionData);

@@ -37,13 +37,13 @@ namespace Rapunzel_Demo.Map.TowerObjects
                 towerObjects[i] = currentObject;
             }
 
-            for (int i = 18; i < hairIndexStart; i++)
+            for (int i = climbableIndexStart; i < hairIndexStart; i++)
             {
                 TowerObject currentObject = new TowerObject(i, true, false);
                 towerObjects[i] = currentObject;
             }
 
-            for (int i = 19; i < maxObjects; i++)
+            for (int i = hairIndexStart; i < maxObjects; i++)
             {
                 TowerObject currentObject = new TowerObject(i, false, false);
                 towerObjects[i] = currentObject;
