@@ -740,8 +740,8 @@ namespace Rapunzel_Demo
         //position player at start
         public void positionAtStart(Tower m)
         {
-            // Start slots are in node columns, at half-node offsets. With a node width of 100,
-            // player 1 starts at x = 250 and player 2 at x = 450. Players 0 and 3 are placed at
+            // Start slots are in node columns, at half-node offsets. With a node width of 200,
+            // player 1 starts at x = 500 and player 2 at x = 900. Players 0 and 3 are placed at
             // the tower's left and right limits. Any other id keeps its position.
             int halfNodeWidth = m.getNodeWidth() / 2;
             int halfNodeHeight = m.getNodeHeight() / 2;

@@ -176,7 +176,7 @@ namespace Rapunzel_Demo
                             HairClimbAction climbAction = (HairClimbAction)players[index].getCurrentAction();
 
                                 RopeSimulator hairStrand = climbAction.getHairStrand();
-                                // The step uses real elapsed time, not game time, scaled by climb
+                                // The step uses elapsed game time, scaled by climb
                                 // speed and the knight's speed multiplier.
                                 float speedResidue = (float)gameTime.ElapsedGameTime.TotalSeconds * climbAction.hairClimbSpeed * players[index].SpeedMultiplier;
                                 

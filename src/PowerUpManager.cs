@@ -204,7 +204,7 @@ namespace Rapunzel_Demo
             {
                 randH = rand.Next(tower.getTotalWidth());
                 // The row is the view bottom plus 1100 pixels, converted to rows, plus up to
-                // frequencySpread - 1 rows. With node height 100 and offset 0: row 11 plus 0 to
+                // frequencySpread - 1 rows. With node height 98 and offset 0: row 11 plus 0 to
                 // 69.
                 randY = (tower.getBottomOffsetInt() + 1100) / tower.getNodeHeight() + rand.Next(frequencySpread);
                 // This checks the new node; a reroll is checked only against the items after the

@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-"""Writes a blank placeholder for every asset the game loads (issue 6) into src/Content, in the
+"""Writes a blank placeholder for every asset the game loads into src/Content, in the
 .xnb form that MonoGame's ContentManager reads (DesktopGL, XNB version 5, uncompressed).
 
     python3 tools/make_content.py

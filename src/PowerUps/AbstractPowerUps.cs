@@ -292,7 +292,7 @@ namespace Rapunzel_Demo.PowerUps {
                 timeUsed = (float)gameTime.TotalGameTime.TotalSeconds;
                 startTime = false;
             }
-            // A thrown item falls faster each frame: gravityAccel grows with real elapsed
+            // A thrown item falls faster each frame: gravityAccel grows with elapsed game
             // milliseconds.
             if (isAttacking == true) {
                     gravityAccel += (float)gameTime.ElapsedGameTime.TotalMilliseconds * .003f;

@@ -36,7 +36,7 @@ namespace Rapunzel_Demo.PowerUps
 			damage = 40;
 			size = 90;
 			vibration = .4f;
-			// Radians per second, scaled by real frame time in Draw.
+			// Radians per second, scaled by elapsed game time in Draw.
 			rotationSpeed = 10f;
 			attackSizeWidth = size;
 			attackSizeHeight = size;

@@ -172,8 +172,8 @@ namespace Rapunzel_Demo.Map.RopeSimulator
         {
             float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            // Acceleration = force * 0.25 * dt / 0.05, that is 5 * force * dt. It uses real
-            // elapsed time, so the swing speed does not depend on frame rate.
+            // Acceleration = force * 0.25 * dt / 0.05, that is 5 * force * dt. It uses elapsed
+            // game time, so the swing speed does not depend on frame rate.
             float rotationalAcceleration = rotationalForce * rotationalVelocityDamper * elapsedTime / mass;
             rotationalVelocity += rotationalAcceleration;
             // Clamp to ±0.5 radians per second so large forces cannot spin the segment.

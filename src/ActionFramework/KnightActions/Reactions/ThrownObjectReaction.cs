@@ -46,8 +46,7 @@ namespace Rapunzel_Demo.ActionFramework.KnightActions.Reactions
 
         public override void Update(GameTime gameTime)
         {
-            // This measures real elapsed time, not game time, so a slowed or fixed-step game clock
-            // does not change how long the reaction lasts.
+            // Game time, not the wall clock, measures the duration.
             elapsedTime += gameTime.ElapsedGameTime.TotalSeconds;
             if (elapsedTime > time)
                 player.actionFinished();
