@@ -118,7 +118,7 @@ def scan():
     return assets, cels, re.findall(r'CollisionPath = @"([^"]+)"', player)
 
 
-def s7(n):
+def seven_bit_int(n):
     out = b''
     while n >= 0x80:
         out += bytes([n & 0x7F | 0x80])
@@ -128,13 +128,13 @@ def s7(n):
 
 def string(s):
     b = s.encode('utf-8')
-    return s7(len(b)) + b
+    return seven_bit_int(len(b)) + b
 
 
 def xnb(readers, body):
     """An XNB file whose primary asset (read by readers[0]) is body."""
-    data = s7(len(readers)) + b''.join(string(READER + r) + struct.pack('<i', 0) for r in readers)
-    data += s7(0) + s7(1) + body
+    data = seven_bit_int(len(readers)) + b''.join(string(READER + r) + struct.pack('<i', 0) for r in readers)
+    data += seven_bit_int(0) + seven_bit_int(1) + body
     return b'XNBd\x05\x00' + struct.pack('<I', len(data) + 10) + data
 
 
@@ -171,7 +171,7 @@ def sound():
 
 def song(name):
     """SongReader data: the .ogg beside the .xnb and its duration (an Int32Reader object)."""
-    return xnb(['SongReader', 'Int32Reader'], string(name + '.ogg') + s7(2) + struct.pack('<i', 1000))
+    return xnb(['SongReader', 'Int32Reader'], string(name + '.ogg') + seven_bit_int(2) + struct.pack('<i', 1000))
 
 
 def font():
@@ -179,8 +179,8 @@ def font():
     chars = bytes(range(32, 127))
     n = struct.pack('<i', len(chars))
     rects = n + struct.pack('<4i', 0, 0, 4, 8) * len(chars)
-    body = (s7(2) + texture(4, 8, [(255, 255, 255, 255)] * 32) + s7(3) + rects + s7(3) + rects +
-            s7(5) + n + chars + struct.pack('<if', 8, 0) + s7(7) + n + struct.pack('<3f', 0, 4, 0) * len(chars) +
+    body = (seven_bit_int(2) + texture(4, 8, [(255, 255, 255, 255)] * 32) + seven_bit_int(3) + rects + seven_bit_int(3) + rects +
+            seven_bit_int(5) + n + chars + struct.pack('<if', 8, 0) + seven_bit_int(7) + n + struct.pack('<3f', 0, 4, 0) * len(chars) +
             b'\x01 ')
     return xnb(['SpriteFontReader', 'Texture2DReader', 'ListReader`1[[Microsoft.Xna.Framework.Rectangle' + XNA + ']]',
                 'RectangleReader', 'ListReader`1[[System.Char' + CORLIB + ']]', 'CharReader',
